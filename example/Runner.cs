@@ -21,6 +21,7 @@ namespace Example
 		public Runner(TextWriter output)
 		{
 			Host.Out = output;
+			UnityEngine.Random.InitState(1);    // the same typed input plays the same game
 			scene.Build();
 			NotificationCenter.defaultCenter.addListener(OnViewChanged, NotificationTypes.onviewchanged);
 			Host.LoadScene();
@@ -136,10 +137,10 @@ namespace Example
 			{
 				if (!Visible(go)) continue;
 				UILabel label = go.GetComponent<UILabel>();
-				if (label != null && label.enabled) sb.Append("label ").Append(go.name).Append(": ").Append(OneLine(label.text)).Append('\n');
+				if (label != null && label.enabled && label.text.Length > 0) sb.Append("label ").Append(go.name).Append(": ").Append(OneLine(label.text)).Append('\n');
 				TextMesh mesh = go.GetComponent<TextMesh>();
 				MeshRenderer renderer = go.GetComponent<MeshRenderer>();
-				if (mesh != null && (renderer == null || renderer.enabled)) sb.Append("label ").Append(go.name).Append(": ").Append(OneLine(mesh.text)).Append('\n');
+				if (mesh != null && (renderer == null || renderer.enabled) && mesh.text.Length > 0) sb.Append("label ").Append(go.name).Append(": ").Append(OneLine(mesh.text)).Append('\n');
 				UIButton button = go.GetComponent<UIButton>();
 				if (button != null) sb.Append("button ").Append(go.name).Append(": ").Append(button.isEnabled ? "enabled" : "disabled").Append('\n');
 			}

@@ -182,10 +182,10 @@ namespace Example
 			return v;
 		}
 
-		void Go(string name, GameObject parent, float x, float y, VN view, bool pulse = true)
+		/// <summary>A button that switches to a view (ButtonsController.ActivateView with its parameter).</summary>
+		void Go(string name, GameObject parent, float x, float y, VN view)
 		{
-			var b = Button(name, parent, x, y, () => buttons.ActivateView(view));
-			if (pulse) Pulse(b);
+			Pulse(Button(name, parent, x, y, () => buttons.ActivateView(view)));
 		}
 
 		static ParticleSystem Particles(string name, GameObject parent)
@@ -554,7 +554,7 @@ namespace Example
 			var shopBanner = View<ShopBannerView>("ShopBannerView", VN.beforeshop, VN.shop);
 			var shopPanel = Obj("ShopBanner", shopBanner.gameObject);
 			shopBanner.initAnim = Scale(shopPanel, Vector3.zero, Vector3.one, 0.3f);
-			Label("ShopBannerText", shopPanel, 0, 100, "You have coins enough for a new car!");
+			Label("ShopBannerText", shopPanel, 0, 100, "You have enough coins for a new car!");
 			Go("GoShop", shopPanel, -150, -100, VN.shop);
 			Go("NoThanks", shopPanel, 150, -100, VN.score);
 

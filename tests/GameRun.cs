@@ -29,7 +29,7 @@ public sealed class GameRun
 		DataPath = dataPath ?? Directory.CreateTempSubdirectory().FullName;
 		var context = new Context();
 		assemblies = Own.Select(n => context.LoadFromAssemblyName(new AssemblyName(n))).ToArray();
-		Type("UnityEngine.Host").GetField("DataPath").SetValue(null, DataPath);
+		Type("UnityEngine.Host").GetProperty("DataPath").SetValue(null, DataPath);
 		runner = Activator.CreateInstance(Type("Example.Runner"), output);
 	}
 

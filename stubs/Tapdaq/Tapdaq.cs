@@ -46,11 +46,33 @@ namespace Tapdaq
 		public static event Action<TDAdEvent> AdClosed;
 		public static event Action<TDVideoReward> RewardVideoValidated;
 
-		internal static void RaiseConfigLoaded() { TapdaqConfigLoaded?.Invoke(); }
-		internal static void RaiseAvailable(TDAdEvent e) { AdAvailable?.Invoke(e); }
-		internal static void RaiseWillDisplay(TDAdEvent e) { AdWillDisplay?.Invoke(e); }
-		internal static void RaiseClosed(TDAdEvent e) { AdClosed?.Invoke(e); }
-		internal static void RaiseRewardValidated(TDVideoReward r) { RewardVideoValidated?.Invoke(r); }
+		internal static void RaiseConfigLoaded() { Raise(() => TapdaqConfigLoaded?.Invoke()); }
+		internal static void RaiseAvailable(TDAdEvent e) { Raise(() => AdAvailable?.Invoke(e)); }
+		internal static void RaiseWillDisplay(TDAdEvent e) { Raise(() => AdWillDisplay?.Invoke(e)); }
+		internal static void RaiseClosed(TDAdEvent e) { Raise(() => AdClosed?.Invoke(e)); }
+		internal static void RaiseRewardValidated(TDVideoReward r) { Raise(() => RewardVideoValidated?.Invoke(r)); }
+
+		static readonly Queue<Action> pending = new Queue<Action>();
+		static bool delivering;
+
+		// Callbacks arrive one after another, as the SDK's do: one raised inside a callback waits
+		// until that callback has returned.
+		static void Raise(Action callback)
+		{
+			pending.Enqueue(callback);
+			if (delivering)
+				return;
+			delivering = true;
+			try
+			{
+				while (pending.Count > 0)
+					pending.Dequeue()();
+			}
+			finally
+			{
+				delivering = false;
+			}
+		}
 	}
 
 	public static class AdManager

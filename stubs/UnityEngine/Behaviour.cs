@@ -26,9 +26,9 @@ namespace UnityEngine
 			var r = Engine.Invoke(this, methodName, value == null ? null : new[] { value }) as IEnumerator;
 			return r == null ? null : Engine.StartCoroutine(this, r, methodName);
 		}
-		public void StopCoroutine(IEnumerator routine) => Engine.StopCoroutines(this, c => c.routine == routine);
-		public void StopCoroutine(Coroutine routine) => Engine.StopCoroutines(this, c => c == routine);
-		public void StopCoroutine(string methodName) => Engine.StopCoroutines(this, c => c.methodName == methodName);
+		public void StopCoroutine(IEnumerator routine) { if (routine != null) Engine.StopCoroutines(this, c => c.routine == routine); }
+		public void StopCoroutine(Coroutine routine) { if (routine != null) Engine.StopCoroutines(this, c => c == routine); }
+		public void StopCoroutine(string methodName) { if (methodName != null) Engine.StopCoroutines(this, c => c.methodName == methodName); }
 		public void StopAllCoroutines() => Engine.StopCoroutines(this, c => true);
 		public void Invoke(string methodName, float time) => Engine.StartCoroutine(this, Engine.Delayed(this, methodName, time, -1), "invoke:" + methodName);
 		public void InvokeRepeating(string methodName, float time, float repeatRate) => Engine.StartCoroutine(this, Engine.Delayed(this, methodName, time, repeatRate), "invoke:" + methodName);

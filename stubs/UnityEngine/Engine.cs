@@ -68,8 +68,6 @@ namespace UnityEngine
 			return methodCache[(type, name, argc)] = m;
 		}
 
-		internal static bool HasMethod(object target, string name) => FindMethod(target.GetType(), name, 0) != null;
-
 		// Calls a message; exceptions are logged and swallowed, as Unity does. A returned IEnumerator runs as a coroutine.
 		internal static object Call(object target, string name, object[] args = null, MethodInfo method = null)
 		{
@@ -449,11 +447,6 @@ namespace UnityEngine
 			}
 			foreach (var child in src.transform.children) CloneObject(child.gameObject, go.transform, map);
 			return go;
-		}
-
-		internal static void Reset()
-		{
-			objects.Clear(); components.Clear(); coroutines.Clear(); runners.Clear(); pendingDestroy.Clear();
 		}
 	}
 }
