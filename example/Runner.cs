@@ -68,7 +68,11 @@ namespace Example
 					Frames(2);
 					break;
 				case "click": Click(Word(args)); Frames(1); break;
-				case "drag": scene.shopScroll.Drag(Number(args, 0)); Frames(2); break;
+				case "drag":
+					float dx = Number(args, 0);
+					if (scene.shopScroll.gameObject.activeInHierarchy) scene.shopScroll.Drag(dx);
+					Frames(2);
+					break;
 				case "answer":
 					string a = Word(args).ToLowerInvariant();
 					if (a != "yes" && a != "no") throw new FormatException();
