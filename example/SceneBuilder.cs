@@ -392,7 +392,7 @@ namespace Example
 			sky.afternoonColors = Palette(1f, 0.6f, 0.4f);
 			sky.nightColors = Palette(0.1f, 0.12f, 0.3f);
 
-			Add<RotateWithBoundary>(SpriteObj("Windmill", bg, -9f, -2f).gameObject);
+			Add<RotateWithBoundary>(SpriteObj("Windmill", bg, -9f, -2f).gameObject).boundary = 30f;   // swings +-30 (its turn checks want under 60)
 			Add<Rattle>(SpriteObj("Balloon", bg, 9f, 3f).gameObject).intervale = 0.8f;
 			var gear = Add<GUIRotate>(SpriteObj("Gear", bg, -10f, -4f).gameObject);
 			gear.rotationSpeed = 45f;
@@ -837,6 +837,8 @@ namespace Example
 				{
 					particles = new[] { Particles("Confetti" + i + "a", particleManager.gameObject), Particles("Confetti" + i + "b", particleManager.gameObject) }
 				};
+			// one-shot bursts (ParticleManager skips a system still playing, so a looping one would play once only)
+			foreach (var ps in particleManager.GetComponentsInChildren<ParticleSystem>(true)) { var main = ps.main; main.loop = false; main.duration = 0.5f; main.startLifetime = 0.5f; }
 
 			// view forks, on objects that stay active (BuyCharBannerFork reads the shop's prices once)
 			var forks = Obj("ViewForks", viewManager.gameObject);

@@ -13,7 +13,7 @@ public class AdsGUI : MonoBehaviour
 	{
 		if(GUI.Button(new Rect(50,50, 100, 100), "Int"))
 		{
-			AdsManager.GetInstance.ShowInterstitial("video");
+			AdsManager.GetInstance.ShowInterstitial("bootup");
 		}
 
 		if(GUI.Button(new Rect(150,50,100,100), "Inct"))

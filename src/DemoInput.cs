@@ -12,7 +12,7 @@ public class DemoInput : MonoBehaviour {
 
 	// Update is called once per frame
 	void Update () {
-
+		GetInputFromKeyboard();
 	}
 
 	/// <summary>

@@ -37,6 +37,7 @@ public class RateUs_Banner : Banner {
 	/// </summary>
 	public override void BannerAction ()
 	{
+		GameDataSingleton.GetInstance.SaveData ();
 		this.gameObject.SetActive (false);
 	}
 

@@ -163,6 +163,8 @@ public class ShopView : View
 		NotificationCenter.defaultCenter.postNotification(OnCharacterSelected);
 
 		CheckIfCharEnabled();
+
+		GameDataSingleton.GetInstance.SaveData();
 	}
 
 	public void PurchaseCharacterWithGameCoins() 

@@ -138,7 +138,7 @@ public class SurpriseBoxView : View
         for ( int i = 0; i < probFreeCoins.Length - 1; i++)
         {
             // Search a value which contains the random
-            if (rdm > probFreeCoins[i] && rdm < probFreeCoins[i + 1])
+            if (rdm >= probFreeCoins[i] && rdm < probFreeCoins[i + 1])
             {
                 // Set the amount of coins
                 amountSelected = i;

@@ -49,8 +49,9 @@ namespace UnityEngine
 			return Live.FirstOrDefault(g => g.activeInHierarchy && g.name == name);
 		}
 
+		// Only the assemblies of this engine's own load context: a host may run several copies side by side.
 		internal static Type FindType(string name) =>
-			AppDomain.CurrentDomain.GetAssemblies().Select(a => { try { return a.GetTypes(); } catch (ReflectionTypeLoadException e) { return e.Types.Where(t => t != null).ToArray(); } })
+			System.Runtime.Loader.AssemblyLoadContext.GetLoadContext(typeof(Engine).Assembly).Assemblies.Select(a => { try { return a.GetTypes(); } catch (ReflectionTypeLoadException e) { return e.Types.Where(t => t != null).ToArray(); } })
 				.SelectMany(t => t).FirstOrDefault(t => t.Name == name || t.FullName == name);
 
 		// ---- messages ----

@@ -15,7 +15,7 @@ namespace UnityEngine
 		static string dataPath;
 		public static string DataPath
 		{
-			get => dataPath ??= Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "unity-standin", Identifier);
+			get => dataPath ??= Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "unity-standin", Identifier);
 			set { dataPath = value; PlayerPrefs.Unload(); }
 		}
 		public static IEnumerable<GameObject> AllObjects => Engine.Live.ToList();
