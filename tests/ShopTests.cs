@@ -8,7 +8,12 @@ using Xunit;
 /// </summary>
 public class ShopTests
 {
-	const string Product = "com.calmerogames.candybounce.";
+	/// <summary>The store id of a product, from the game's AppData (e.g. "Character04", "UnlockAll").</summary>
+	static string Product(GameRun game, string name)
+	{
+		object appData = game.Static("AppData", "GetInstance");
+		return (string)appData.GetType().GetField(name).GetValue(appData);
+	}
 
 	static dynamic Data(GameRun game) => game.Static("GameDataSingleton", "GetInstance");
 
@@ -81,8 +86,8 @@ public class ShopTests
 		string store = Run(game, "drag 300", "wait 0.5", "click BuyMoney", "click UnlockAll", "click RemoveAds", "show");
 		Assert.Contains("label CharacterName: Caramel", store);
 		Assert.Contains("button BuyCoins: disabled", store);
-		foreach (string product in new[] { "character10", "unlockall", "noads" })
-			Assert.Contains("purchase: " + Product + product + "\npurchase answer: not paid", store);
+		foreach (string product in new[] { "Character10", "UnlockAll", "RemoveAds" })
+			Assert.Contains("purchase: " + Product(game, product) + "\npurchase answer: not paid", store);
 		Assert.Equal(0, (int)Data(game).HaveCharacter10);
 		Assert.Equal(0, (int)Data(game).AllCharsUnlocked);
 		Assert.Equal(0, (int)Data(game).AreAdsRemoved);
@@ -202,7 +207,7 @@ public class ShopTests
 		Assert.Contains("button UnlockAll: enabled", Run(game, "click Shop", "drag -3300", "wait 0.5", "show"));
 		Assert.Contains("button UnlockAll: disabled", Run(game, "click BuyCoins", "show"));
 		var bridge = game.Type("LabCave.Bridge");
-		bridge.GetMethod("RefundForTests").Invoke(null, new object[] { Product + "character04" });
+		bridge.GetMethod("RefundForTests").Invoke(null, new object[] { Product(game, "Character04") });
 		Assert.Equal(0, (int)data.HaveCharacter04);
 		Assert.Contains("button UnlockAll: enabled", Run(game, "show"));
 
@@ -214,9 +219,9 @@ public class ShopTests
 		Assert.Contains("button UnlockAll: disabled", bought);
 		Assert.Equal(1, (int)data.AllCharsUnlocked);
 		Assert.All(Enumerable.Range(1, 11), i => Assert.Equal(1, Have(game, i)));
-		bridge.GetMethod("RefundForTests").Invoke(null, new object[] { Product + "character04" });
+		bridge.GetMethod("RefundForTests").Invoke(null, new object[] { Product(game, "Character04") });
 		Assert.Contains("button UnlockAll: disabled", Run(game, "show"));
-		bridge.GetMethod("RefundForTests").Invoke(null, new object[] { Product + "unlockall" });
+		bridge.GetMethod("RefundForTests").Invoke(null, new object[] { Product(game, "UnlockAll") });
 		Assert.Contains("button UnlockAll: enabled", Run(game, "show"));
 		Assert.Equal(0, (int)data.AllCharsUnlocked);
 		Assert.All(Enumerable.Range(1, 11), i => Assert.Equal(0, Have(game, i)));
@@ -247,8 +252,8 @@ public class ShopTests
 		Assert.Contains("button RemoveAds: disabled", paid);
 
 		// refunded: taken back
-		bridge.GetMethod("RefundForTests").Invoke(null, new object[] { Product + "character02" });
-		bridge.GetMethod("RefundForTests").Invoke(null, new object[] { Product + "noads" });
+		bridge.GetMethod("RefundForTests").Invoke(null, new object[] { Product(game, "Character02") });
+		bridge.GetMethod("RefundForTests").Invoke(null, new object[] { Product(game, "RemoveAds") });
 		string refunded = Run(game, "show");
 		Assert.Equal(0, (int)data.HaveCharacter02);
 		Assert.Equal(0, (int)data.AreAdsRemoved);
