@@ -132,6 +132,7 @@ public class GameManager : MonoBehaviour
 		GameDataSingleton.GetInstance.LastGameCurrency = ScoreManager.Instance.Coins;
 		GameDataSingleton.GetInstance.TotalCurrency += ScoreManager.Instance.Coins;
 		GameDataSingleton.GetInstance.LastScore = ScoreManager.Instance.Score;
+		GameDataSingleton.GetInstance.SaveData();
 		//Update leadeboard and achievements
 		UpdateLeaderboardAndAchievements();
 		

@@ -188,6 +188,10 @@ public class PlayTests
 		s = p.Until(x => Label(x, "GameOverText") != null, 40, steer: false);
 		string score = Label(s, "ScoreLabel"), coins = Label(s, "CoinsLabel");
 		Assert.Equal("loseGame", State(s));
+		dynamic saved = new GameRun(p.Game.DataPath).Static("GameDataSingleton", "GetInstance");
+		Assert.Equal(2, (int)saved.TotalGamesPlayed);                // saved at game over
+		Assert.Equal(int.Parse(coins), (int)saved.TotalCurrency);
+		Assert.Equal(int.Parse(score), (int)saved.LastScore);
 		s = p.Run("release", "wait 2.5", "show");
 		Assert.Equal("gameplay", View(s));
 		Assert.Equal(-13f, CarX(s), 1);
@@ -198,11 +202,6 @@ public class PlayTests
 		Assert.Equal(15f, (float)p.Instance("Truck").transform.position.x, 1);
 		Assert.Equal(score, Label(s, "LastScore"));
 		p.NothingLogged();
-
-		dynamic saved = new GameRun(p.Game.DataPath).Static("GameDataSingleton", "GetInstance");
-		Assert.Equal(2, (int)saved.TotalGamesPlayed);
-		Assert.Equal(int.Parse(coins), (int)saved.TotalCurrency);
-		Assert.Equal(int.Parse(score), (int)saved.LastScore);
 	}
 
 	[Fact]

@@ -312,7 +312,8 @@ public class ScoreTests
 		banner.CheckIfIsAvailable();
 		Call(logic, "LockGameplay");
 		Assert.Equal(2, (int)data.GamesPlayedAfterVideo);
-		Assert.Contains("ad: rewarded", game.Run("wait 1") + CallPrinted(game, () => banner.BannerAction()));
+		Open(game, "score");
+		Assert.Contains("ad: rewarded", CallPrinted(game, () => banner.BannerAction()));
 		Assert.Equal(0, (int)data.CanSeeNewVideo);
 		Call(logic, "LockGameplay");
 		Assert.Equal(1, (int)data.GamesPlayedAfterVideo);
