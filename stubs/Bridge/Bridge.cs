@@ -11,38 +11,23 @@ namespace LabCave
 {
 	public abstract class Bridge
 	{
-		protected Bridge() {}
-
 		public enum PurchaseResult { NotPaid, Paid, Refunded }
 
 		/// <summary>Test-only: when a test sets it, purchases answer paid. Nothing else sets it.</summary>
 		public static bool PaysForTests;
 
-		public static bool IsConnected { get; set; } = true;
+		public static bool IsConnected { get; } = true;
 		public static bool IsStoreLoaded { get; private set; }
-		public static bool IsSignedIn { get; private set; }
 
 		/// <summary>Sign-in result: true once the player is signed in.</summary>
 		public static event Action<bool> OnGameCenterAuthenticated;
 		/// <summary>Store result for a product id: not paid, paid or refunded.</summary>
 		public static event Action<string, PurchaseResult> OnPurchaseResult;
 
-		static Action<string, bool> packageInstalled;
 		static readonly HashSet<string> listenedEvents = new HashSet<string>();
-		static readonly HashSet<string> installedPackages = new HashSet<string>();
 
-		/// <summary>Install reports (package id, installed); a new listener hears of the packages already installed.</summary>
-		public static event Action<string, bool> OnPackageInstalled
-		{
-			add
-			{
-				packageInstalled += value;
-				if (listenedEvents.Contains("PACKAGE_INSTALLED"))
-					foreach (string id in installedPackages)
-						value(id, true);
-			}
-			remove { packageInstalled -= value; }
-		}
+		/// <summary>Install reports (package id, installed).</summary>
+		public static event Action<string, bool> OnPackageInstalled;
 
 		public static void loadStore() { IsStoreLoaded = true; }
 
@@ -67,7 +52,6 @@ namespace LabCave
 
 		public static void initGameCenterManager()
 		{
-			IsSignedIn = true;
 			Host.Print("sign-in: local player signed in");
 			OnGameCenterAuthenticated?.Invoke(true);
 		}
@@ -80,12 +64,11 @@ namespace LabCave
 
 		public static void addEventListener(string eventName) { listenedEvents.Add(eventName); }
 
-		/// <summary>Host side: marks a package installed or not, and reports it if install events are listened to.</summary>
+		/// <summary>Host side (tests): a package is installed or not; reported if install events are listened to.</summary>
 		public static void SetPackageInstalled(string packageId, bool installed)
 		{
-			if (installed) installedPackages.Add(packageId); else installedPackages.Remove(packageId);
 			if (listenedEvents.Contains("PACKAGE_INSTALLED"))
-				packageInstalled?.Invoke(packageId, installed);
+				OnPackageInstalled?.Invoke(packageId, installed);
 		}
 	}
 }
@@ -95,6 +78,5 @@ namespace AlleTro
 	/// <summary>The same bridge as LabCave.Bridge (same members, same state).</summary>
 	public abstract class Bridge : LabCave.Bridge
 	{
-		protected Bridge() {}
 	}
 }

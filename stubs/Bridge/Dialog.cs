@@ -10,23 +10,20 @@ namespace AlleTro
 	{
 		static readonly List<Dialog> open = new List<Dialog>();
 
-		public readonly string Title, Text, YesLabel, NoLabel;
+		readonly string YesLabel, NoLabel;
 
 		/// <summary>Raised with true for yes, false for no.</summary>
 		public event Action<bool> OnComplete;
 
-		Dialog(string title, string text, string yes, string no) { Title = title; Text = text; YesLabel = yes; NoLabel = no; }
+		Dialog(string yes, string no) { YesLabel = yes; NoLabel = no; }
 
 		public static Dialog Create(string title, string message, string yes, string no)
 		{
-			Dialog dialog = new Dialog(title, message, yes, no);
+			Dialog dialog = new Dialog(yes, no);
 			open.Add(dialog);
 			Host.Print("dialog: " + title + ": " + message + " [" + yes + "/" + no + "]");
 			return dialog;
 		}
-
-		/// <summary>Host side: whether a dialog waits for an answer.</summary>
-		public static bool IsOpen { get { return open.Count > 0; } }
 
 		/// <summary>Host side: answers the dialog on top (the last opened); false when none is open.</summary>
 		public static bool Answer(bool yes)

@@ -1,19 +1,14 @@
 // Stand-in for the NGUI UI library (not available here): UIButton. A click arrives as the
 // "OnClick" message sent to every component of the button's GameObject; the button then runs its
 // onClick delegates, but only while it is enabled and active. Its tint (default colour when
-// enabled, disabledColor when not) goes to the widget on tweenTarget (its own object by default),
-// whose alpha it leaves alone.
+// enabled, disabledColor when not) goes to the widget on its own object, whose alpha it leaves
+// alone.
 using System.Collections.Generic;
 using UnityEngine;
 
 public class UIButton : MonoBehaviour
 {
-	/// <summary>The button whose onClick is running, null otherwise.</summary>
-	public static UIButton current;
-
-	public GameObject tweenTarget;
 	public Color hover = new Color(225f / 255f, 200f / 255f, 150f / 255f, 1f);
-	public Color pressed = new Color(183f / 255f, 163f / 255f, 123f / 255f, 1f);
 	public Color disabledColor = new Color(0.5f, 0.5f, 0.5f, 1f);
 	public List<EventDelegate> onClick = new List<EventDelegate>();
 
@@ -24,16 +19,13 @@ public class UIButton : MonoBehaviour
 	/// first use).</summary>
 	public Color defaultColor
 	{
-		get { InitColor(); return mDefaultColor; }
 		set { InitColor(); mDefaultColor = value; UpdateColor(); }
 	}
 
-	/// <summary>Clickable: the component is enabled and its object active. Setting it enables or
-	/// disables the component.</summary>
+	/// <summary>Clickable: the component is enabled and its object active.</summary>
 	public bool isEnabled
 	{
 		get { return this != null && enabled && gameObject.activeInHierarchy; }
-		set { enabled = value; }
 	}
 
 	protected virtual void OnEnable() { UpdateColor(); }
@@ -43,37 +35,20 @@ public class UIButton : MonoBehaviour
 	/// <summary>NGUI's click message.</summary>
 	protected virtual void OnClick()
 	{
-		if (current != null || !isEnabled) return;
-		current = this;
-		try
-		{
-			EventDelegate.Execute(onClick);
-		}
-		finally
-		{
-			current = null;
-		}
-	}
-
-	UIWidget TargetWidget()
-	{
-		GameObject go = tweenTarget != null ? tweenTarget : gameObject;
-		return go.GetComponent<UIWidget>();
+		if (isEnabled) EventDelegate.Execute(onClick);
 	}
 
 	void InitColor()
 	{
 		if (mHasDefault) return;
 		mHasDefault = true;
-		UIWidget w = TargetWidget();
-		mDefaultColor = w != null ? w.color : new Color(1f, 1f, 1f, 1f);
+		mDefaultColor = GetComponent<UIWidget>().color;
 	}
 
 	void UpdateColor()
 	{
 		InitColor();
-		UIWidget w = TargetWidget();
-		if (w == null) return;
+		UIWidget w = GetComponent<UIWidget>();
 		Color c = enabled ? mDefaultColor : disabledColor;
 		c.a = w.color.a;	// alpha stays with the widget (fades, tweens)
 		w.color = c;

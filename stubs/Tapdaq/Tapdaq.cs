@@ -8,7 +8,7 @@ using UnityEngine;
 
 namespace Tapdaq
 {
-	public enum TDBannerPosition { Top, Bottom }
+	public enum TDBannerPosition { Top }
 
 	public enum TDMBannerSize { Standard }
 
@@ -101,8 +101,6 @@ namespace Tapdaq
 
 		public static void ShowBanner(TDBannerPosition position)
 		{
-			if (!IsBannerReady())
-				return;
 			bannerShown = true;
 			Host.Print("ad: banner shown");
 			TDCallbacks.RaiseWillDisplay(new TDAdEvent(Banner, "default"));
@@ -125,8 +123,7 @@ namespace Tapdaq
 		static void Show(string type, string tag, string label)
 		{
 			// Showing uses the ad up: the next show of this tag needs a new load.
-			if (!ready.Remove(type + "/" + tag))
-				return;
+			ready.Remove(type + "/" + tag);
 			TDAdEvent e = new TDAdEvent(type, tag);
 			Host.Print("ad: " + label + " " + tag);
 			TDCallbacks.RaiseWillDisplay(e);

@@ -10,35 +10,22 @@ namespace UnityEngine
 	public sealed class AudioClip : Object
 	{
 		public float length { get; }
-		public int samples => (int)(length * frequency);
-		public int frequency => 44100;
-		public int channels => 2;
 		public AudioClip(string name, float length) { this.name = name; this.length = length; }
 	}
 
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public float volume = 1f, pitch = 1f, spatialBlend, panStereo, minDistance = 1f, maxDistance = 500f;
-		public bool loop, mute, playOnAwake = true, ignoreListenerPause, ignoreListenerVolume, bypassEffects;
-		public int priority = 128;
+		public float volume = 1f, pitch = 1f;
+		public bool loop;
 		bool playing, paused;
-		double startedAt, playedBefore;
+		double startedAt;
 
-		double Elapsed => playedBefore + (paused || !playing ? 0 : (Time.unscaledExact - startedAt) * Math.Abs(pitch));
+		double Elapsed => (Time.unscaledExact - startedAt) * Math.Abs(pitch);
 		public bool isPlaying => playing && !paused && (loop || clip == null || Elapsed < clip.length);
-		public float time
-		{
-			get { if (!playing) return 0; double e = Elapsed; return (float)(clip != null && clip.length > 0 ? (loop ? e % clip.length : Math.Min(e, clip.length)) : e); }
-			set { playedBefore = value; startedAt = Time.unscaledExact; }
-		}
-		public void Play() { playing = true; paused = false; playedBefore = 0; startedAt = Time.unscaledExact; }
-		public void PlayDelayed(float delay) => Play();
-		public void PlayOneShot(AudioClip oneShot, float volumeScale = 1f) { }
-		public void Stop() { playing = false; paused = false; playedBefore = 0; }
-		public void Pause() { if (!playing || paused) return; playedBefore = Elapsed; paused = true; }
-		public void UnPause() { if (!paused) return; paused = false; startedAt = Time.unscaledExact; }
-		public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume = 1f) { }
+		public void Play() { playing = true; paused = false; startedAt = Time.unscaledExact; }
+		public void Stop() { playing = false; paused = false; }
+		public void Pause() { if (playing) paused = true; }
 	}
 
 	public class AudioListener : Behaviour
@@ -56,27 +43,15 @@ namespace UnityEngine
 			public bool loop { get => ps.looping; set => ps.looping = value; }
 			public float duration { get => ps.durationValue; set => ps.durationValue = value; }
 			public float startLifetime { get => ps.lifetime; set => ps.lifetime = value; }
-			public Color startColor { get => ps.colorValue; set => ps.colorValue = value; }
-			public bool playOnAwake { get => ps.playOnAwakeValue; set => ps.playOnAwakeValue = value; }
 		}
-		public struct EmitParams { public Vector3 position { get; set; } }
 
-		bool looping = true, playOnAwakeValue = true, playing, paused;
+		bool looping = true, playing;
 		float durationValue = 5f, lifetime = 5f;
-		Color colorValue = Color.white;
 		double startedAt;
 		public MainModule main => new MainModule(this);
-		public bool isPlaying => playing && !paused && (looping || Time.timeExact - startedAt < durationValue + lifetime);
-		public bool isStopped => !isPlaying && !paused;
-		public bool isPaused => paused;
-		public int particleCount => isPlaying ? 1 : 0;
-		public void Play(bool withChildren = true) { if (!paused || !playing) startedAt = Time.timeExact; playing = true; paused = false; ForChildren(withChildren, p => p.Play(false)); }
-		public void Stop(bool withChildren = true) { playing = false; paused = false; ForChildren(withChildren, p => p.Stop(false)); }
-		public void Pause(bool withChildren = true) { paused = playing; ForChildren(withChildren, p => p.Pause(false)); }
-		public void Clear(bool withChildren = true) { }
-		public void Emit(int count) { }
-		public void Emit(EmitParams emitParams, int count) { }
-		public bool IsAlive(bool withChildren = true) => isPlaying;
+		public bool isPlaying => playing && (looping || Time.timeExact - startedAt < durationValue + lifetime);
+		public void Play(bool withChildren = true) { startedAt = Time.timeExact; playing = true; ForChildren(withChildren, p => p.Play(false)); }
+		public void Stop(bool withChildren = true) { playing = false; ForChildren(withChildren, p => p.Stop(false)); }
 		void ForChildren(bool withChildren, Action<ParticleSystem> act)
 		{
 			if (!withChildren) return;
@@ -88,51 +63,28 @@ namespace UnityEngine
 	{
 		public float time { get; set; }
 		public string functionName { get; set; }
-		public string stringParameter { get; set; }
-		public float floatParameter { get; set; }
-		public int intParameter { get; set; }
-		public Object objectReferenceParameter { get; set; }
 	}
 
 	public class AnimationClip : Object
 	{
 		readonly List<AnimationEvent> eventList = new List<AnimationEvent>();
 		public float length { get; set; }
-		public bool isLooping { get; set; }
-		public float frameRate { get; set; } = 60f;
-		public AnimationClip() { }
 		public AnimationClip(string name, float length) { this.name = name; this.length = length; }
-		public AnimationEvent[] events { get => eventList.ToArray(); set { eventList.Clear(); eventList.AddRange(value); } }
+		public AnimationEvent[] events => eventList.ToArray();
 		public void AddEvent(AnimationEvent evt) => eventList.Add(evt);
 	}
 
 	public class Animator : Behaviour
 	{
 		readonly Dictionary<string, AnimationClip> clips = new Dictionary<string, AnimationClip>();
-		readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
 		AnimationClip current;
 		double startedAt;
 		int nextEvent;
-		public float speed { get; set; } = 1f;
-		public bool applyRootMotion { get; set; }
 
-		// Host side: the clip that a trigger (or a state name given to Play) starts.
+		// Host side: the clip that a trigger starts.
 		public void SetClip(string trigger, AnimationClip clip) => clips[trigger] = clip;
-		public AnimationClip CurrentClip => current;
 
-		public void SetTrigger(string name) { if (clips.TryGetValue(name, out var c)) Begin(c); else parameters[name] = true; }
-		public void ResetTrigger(string name) => parameters.Remove(name);
-		public void Play(string stateName, int layer = -1, float normalizedTime = 0f)
-		{
-			var c = clips.TryGetValue(stateName, out var byTrigger) ? byTrigger : clips.Values.FirstOrDefault(x => x.name == stateName);
-			if (c != null) Begin(c);
-		}
-		public void SetBool(string name, bool value) => parameters[name] = value;
-		public bool GetBool(string name) => parameters.TryGetValue(name, out var v) && v is bool b && b;
-		public void SetFloat(string name, float value) => parameters[name] = value;
-		public float GetFloat(string name) => parameters.TryGetValue(name, out var v) && v is float f ? f : 0f;
-		public void SetInteger(string name, int value) => parameters[name] = value;
-		public int GetInteger(string name) => parameters.TryGetValue(name, out var v) && v is int i ? i : 0;
+		public void SetTrigger(string name) { if (clips.TryGetValue(name, out var c)) Begin(c); }
 
 		void Begin(AnimationClip clip)
 		{
@@ -149,71 +101,39 @@ namespace UnityEngine
 			{
 				if (a.current == null || a.destroyed) continue;
 				if (!a.isActiveAndEnabled) { a.current = null; continue; }
-				double elapsed = (Time.timeExact - a.startedAt) * a.speed;
+				double elapsed = Time.timeExact - a.startedAt;
 				var clip = a.current;
 				var events = clip.events.OrderBy(e => e.time).ToArray();
 				while (a.current == clip && a.nextEvent < events.Length && events[a.nextEvent].time <= elapsed + 1e-6)
 				{
 					var e = events[a.nextEvent++];
-					if (!Engine.SendMessage(a.gameObject, e.functionName, e, SendMessageOptions.DontRequireReceiver))
+					if (!Engine.SendMessage(a.gameObject, e.functionName, e))
 						Debug.LogError("AnimationEvent '" + e.functionName + "' on animation '" + clip.name + "' has no receiver!");
 				}
-				if (a.current == clip && elapsed >= clip.length)
-				{
-					if (clip.isLooping && clip.length > 0) { a.startedAt += clip.length / Math.Max(a.speed, 1e-6f); a.nextEvent = 0; }
-					else if (a.nextEvent >= events.Length) a.current = null;
-				}
+				if (a.current == clip && elapsed >= clip.length && a.nextEvent >= events.Length) a.current = null;
 			}
 		}
 	}
-
-	public enum WrapMode { Once = 1, Loop = 2, PingPong = 4, Default = 0, ClampForever = 8, Clamp = 1 }
 
 	[Serializable]
 	public struct Keyframe
 	{
 		public float time { get; set; }
 		public float value { get; set; }
-		public float inTangent { get; set; }
-		public float outTangent { get; set; }
-		public Keyframe(float time, float value) : this(time, value, 0, 0) { }
-		public Keyframe(float time, float value, float inTangent, float outTangent) { this.time = time; this.value = value; this.inTangent = inTangent; this.outTangent = outTangent; }
+		public Keyframe(float time, float value) { this.time = time; this.value = value; }
 	}
 
 	[Serializable]
 	public class AnimationCurve
 	{
-		List<Keyframe> list = new List<Keyframe>();
-		public WrapMode preWrapMode { get; set; } = WrapMode.ClampForever;
-		public WrapMode postWrapMode { get; set; } = WrapMode.ClampForever;
-		public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
-		public Keyframe[] keys { get => list.ToArray(); set => list = (value ?? new Keyframe[0]).OrderBy(k => k.time).ToList(); }
-		public int length => list.Count;
-		public Keyframe this[int index] => list[index];
-		public int AddKey(float time, float value) => AddKey(new Keyframe(time, value));
-		public int AddKey(Keyframe key) { list.Add(key); list = list.OrderBy(k => k.time).ToList(); return list.IndexOf(key); }
-		public void RemoveKey(int index) => list.RemoveAt(index);
-		public void MoveKey(int index, Keyframe key) { list[index] = key; list = list.OrderBy(k => k.time).ToList(); }
-		public static AnimationCurve Linear(float t0, float v0, float t1, float v1)
-		{
-			float slope = t1 != t0 ? (v1 - v0) / (t1 - t0) : 0;
-			return new AnimationCurve(new Keyframe(t0, v0, 0, slope), new Keyframe(t1, v1, slope, 0));
-		}
-		public static AnimationCurve EaseInOut(float t0, float v0, float t1, float v1) => new AnimationCurve(new Keyframe(t0, v0), new Keyframe(t1, v1));
-		public static AnimationCurve Constant(float t0, float t1, float v) => new AnimationCurve(new Keyframe(t0, v), new Keyframe(t1, v));
+		readonly List<Keyframe> list;
+		public AnimationCurve(params Keyframe[] keys) { list = keys.OrderBy(k => k.time).ToList(); }
 
-		// Cubic Hermite between keys with their tangents; clamped outside unless wrapped.
+		// Cubic Hermite between keys with flat tangents (as Keyframe(time, value) gives them); clamped outside.
 		public float Evaluate(float t)
 		{
 			if (list.Count == 0) return 0;
 			Keyframe first = list[0], last = list[list.Count - 1];
-			float span = last.time - first.time;
-			if (span > 0 && (t < first.time || t > last.time))
-			{
-				WrapMode mode = t < first.time ? preWrapMode : postWrapMode;
-				if (mode == WrapMode.Loop) t = first.time + Mathf.Repeat(t - first.time, span);
-				else if (mode == WrapMode.PingPong) t = first.time + Mathf.PingPong(t - first.time, span);
-			}
 			if (t <= first.time) return first.value;
 			if (t >= last.time) return last.value;
 			int i = 1;
@@ -221,9 +141,8 @@ namespace UnityEngine
 			Keyframe a = list[i - 1], b = list[i];
 			float dt = b.time - a.time;
 			if (dt <= 0) return b.value;
-			if (float.IsInfinity(a.outTangent) || float.IsInfinity(b.inTangent)) return a.value;
 			float s = (t - a.time) / dt, s2 = s * s, s3 = s2 * s;
-			return (2 * s3 - 3 * s2 + 1) * a.value + (s3 - 2 * s2 + s) * dt * a.outTangent + (-2 * s3 + 3 * s2) * b.value + (s3 - s2) * dt * b.inTangent;
+			return (2 * s3 - 3 * s2 + 1) * a.value + (-2 * s3 + 3 * s2) * b.value;
 		}
 	}
 }

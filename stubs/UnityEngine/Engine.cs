@@ -1,5 +1,5 @@
 // Stand-in for Unity's engine core (the engine is not available here): object registry, lifecycle
-// messages, coroutines, destruction, the serializer's defaults and Instantiate's cloning.
+// messages, coroutines, destruction and the serializer's defaults.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -31,23 +31,9 @@ namespace UnityEngine
 			Subtree(go).Where(g => includeInactive || g.activeInHierarchy).SelectMany(g => g.GetComponents(type));
 
 		internal static IEnumerable<Object> FindObjects(Type type) =>
-			components.Where(c => !c.destroyed && type.IsInstanceOfType(c) && c.gameObject.activeInHierarchy).Cast<Object>()
-				.Concat(type.IsAssignableFrom(typeof(GameObject)) ? Live.Where(g => g.activeInHierarchy) : Enumerable.Empty<Object>());
+			components.Where(c => !c.destroyed && type.IsInstanceOfType(c) && c.gameObject.activeInHierarchy);
 
-		internal static GameObject Find(string name)
-		{
-			if (name.Contains('/'))
-			{
-				string[] parts = name.TrimStart('/').Split(new[] { '/' }, 2);
-				foreach (var g in Live.Where(g => g.transform.parent is null && g.name == parts[0] && g.activeInHierarchy))
-				{
-					var t = g.transform.Find(parts[1]);
-					if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
-				}
-				return null;
-			}
-			return Live.FirstOrDefault(g => g.activeInHierarchy && g.name == name);
-		}
+		internal static GameObject Find(string name) => Live.FirstOrDefault(g => g.activeInHierarchy && g.name == name);
 
 		// Only the assemblies of this engine's own load context: a host may run several copies side by side.
 		internal static Type FindType(string name) =>
@@ -69,39 +55,18 @@ namespace UnityEngine
 			return methodCache[(type, name, argc)] = m;
 		}
 
-		// Calls a message; exceptions are logged and swallowed, as Unity does. A returned IEnumerator runs as a coroutine.
-		internal static object Call(object target, string name, object[] args = null, MethodInfo method = null)
+		// Calls a message; exceptions are logged and swallowed, as Unity does.
+		internal static void Call(object target, string name, object[] args = null, MethodInfo method = null)
 		{
 			method = method ?? FindMethod(target.GetType(), name, args == null ? 0 : -1);
-			if (method == null) return null;
-			var ps = method.GetParameters();
-			object[] pass = ps.Length == 0 ? null : new[] { ArgFor(ps[0].ParameterType, args?[0]) };
-			object result;
-			try { result = method.Invoke(target, pass); }
-			catch (TargetInvocationException e) { Debug.LogException(e.InnerException ?? e); return null; }
-			catch (ArgumentException e) { Debug.LogException(e); return null; }
-			if (result is IEnumerator r && target is MonoBehaviour mb) StartCoroutine(mb, r, null);
-			return result;
+			if (method == null) return;
+			object[] pass = method.GetParameters().Length == 0 ? null : new[] { args?[0] };
+			try { method.Invoke(target, pass); }
+			catch (TargetInvocationException e) { Debug.LogException(e.InnerException ?? e); }
+			catch (ArgumentException e) { Debug.LogException(e); }
 		}
 
-		// An animation event hands the parameter that matches the method's parameter type.
-		static object ArgFor(Type t, object value)
-		{
-			if (value is AnimationEvent e && !t.IsInstanceOfType(e))
-				return t == typeof(string) ? e.stringParameter : t == typeof(float) ? e.floatParameter : t == typeof(int) ? (object)e.intParameter
-					: t.IsInstanceOfType(e.objectReferenceParameter) ? e.objectReferenceParameter : null;
-			return value;
-		}
-
-		internal static object Invoke(MonoBehaviour target, string name, object[] args)
-		{
-			var method = FindMethod(target.GetType(), name, args == null ? 0 : -1);
-			if (method == null) { Debug.LogError("Coroutine '" + name + "' couldn't be started!"); return null; }
-			try { return method.Invoke(target, method.GetParameters().Length == 0 ? null : args); }
-			catch (TargetInvocationException e) { Debug.LogException(e.InnerException ?? e); return null; }
-		}
-
-		internal static bool SendMessage(GameObject go, string name, object value, SendMessageOptions options)
+		internal static bool SendMessage(GameObject go, string name, object value)
 		{
 			bool any = false;
 			if (go.activeInHierarchy)
@@ -113,7 +78,6 @@ namespace UnityEngine
 					any = true;
 					Call(c, name, new[] { value }, m);
 				}
-			if (!any && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + name + " has no receiver!");
 			return any;
 		}
 
@@ -131,8 +95,10 @@ namespace UnityEngine
 			try
 			{
 				foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
-					foreach (var t in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-						if (t != null && go.GetComponent(t) == null && !adding.Any(a => a.go == go && t.IsAssignableFrom(a.type))) AddComponent(go, t);
+				{
+					var t = req.m_Type0;
+					if (t != null && go.GetComponent(t) == null && !adding.Any(a => a.go == go && t.IsAssignableFrom(a.type))) AddComponent(go, t);
+				}
 			}
 			finally { adding.Remove((go, type)); }
 			var comp = CreateComponent(go, type);
@@ -160,8 +126,6 @@ namespace UnityEngine
 			catch (TargetInvocationException e) { throw e.InnerException ?? e; }
 			Serializer.FillDefaults(so, 0);
 			fill?.Invoke(so);
-			Call(so, "Awake");
-			Call(so, "OnEnable");
 			return so;
 		}
 
@@ -258,14 +222,14 @@ namespace UnityEngine
 		// ---- coroutines ----
 		class Runner
 		{
-			public readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
+			public IEnumerator routine;
 			public int resumeFrame;
 			public double resumeTime;
 			public bool endOfFrame;
 		}
 		static readonly Dictionary<Coroutine, Runner> runners = new Dictionary<Coroutine, Runner>();
 
-		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
 			if (routine == null) return null;
 			if (owner.destroyed || (loaded && !owner.gameObject.activeInHierarchy))
@@ -273,9 +237,8 @@ namespace UnityEngine
 				Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
 				return null;
 			}
-			var co = new Coroutine { owner = owner, routine = routine, methodName = methodName };
-			var r = new Runner();
-			r.stack.Push(routine);
+			var co = new Coroutine { owner = owner };
+			var r = new Runner { routine = routine };
 			runners[co] = r;
 			coroutines.Add(co);
 			Advance(co, r);
@@ -286,26 +249,19 @@ namespace UnityEngine
 		{
 			while (!co.done)
 			{
-				IEnumerator top = r.stack.Peek();
 				bool moved;
-				try { moved = top.MoveNext(); }
+				try { moved = r.routine.MoveNext(); }
 				catch (Exception e) { Debug.LogException(e); Finish(co); return; }
 				if (co.done) return;
 				if (!moved)
 				{
-					r.stack.Pop();
-					if (r.stack.Count == 0)
-					{
-						Finish(co);
-						// Coroutines waiting on this one go on at once.
-						foreach (var waiter in coroutines.Where(x => x.waitingFor == co).ToList())
-							if (runners.TryGetValue(waiter, out var wr)) Advance(waiter, wr);
-						return;
-					}
-					continue;
+					Finish(co);
+					// Coroutines waiting on this one go on at once.
+					foreach (var waiter in coroutines.Where(x => x.waitingFor == co).ToList())
+						if (runners.TryGetValue(waiter, out var wr)) Advance(waiter, wr);
+					return;
 				}
-				object cur = top.Current;
-				if (cur is IEnumerator nested) { r.stack.Push(nested); continue; }
+				object cur = r.routine.Current;
 				co.waitingFor = cur;
 				r.resumeFrame = Time.frameCount + 1;
 				r.resumeTime = cur is WaitForSeconds w ? Time.timeExact + w.seconds - 1e-6 : 0;
@@ -343,17 +299,6 @@ namespace UnityEngine
 		{
 			foreach (var co in coroutines.Where(match).ToList()) Finish(co);
 		}
-		internal static bool HasCoroutine(MonoBehaviour owner, string methodName) => coroutines.Any(c => c.owner == owner && c.methodName == methodName);
-
-		internal static IEnumerator Delayed(MonoBehaviour target, string method, float time, float repeat)
-		{
-			yield return new WaitForSeconds(time);
-			do
-			{
-				Call(target, method);
-				if (repeat >= 0) yield return new WaitForSeconds(repeat);
-			} while (repeat >= 0);
-		}
 
 		// ---- destruction ----
 		internal static void Destroy(Object obj, float t)
@@ -374,80 +319,20 @@ namespace UnityEngine
 
 		internal static void DestroyNow(Object obj)
 		{
-			if (obj is null || obj.destroyed) return;
-			switch (obj)
+			if (!(obj is GameObject go) || go.destroyed) return;
+			var all = Subtree(go).ToList();
+			foreach (var g in all.Where(x => x.activeInHierarchy).ToList()) DeactivateObject(g);
+			foreach (var g in all) StopCoroutines(c => c.owner.gameObject == g);
+			foreach (var g in all)
+				foreach (var m in g.components.OfType<MonoBehaviour>().Where(x => x.awoken && !x.destroyed).ToList()) Call(m, "OnDestroy");
+			go.transform.parentTr?.children.Remove(go.transform);
+			go.transform.parentTr = null;
+			foreach (var g in all)
 			{
-				case GameObject go:
-					var all = Subtree(go).ToList();
-					foreach (var g in all.Where(x => x.activeInHierarchy).ToList()) DeactivateObject(g);
-					foreach (var g in all) StopCoroutines(c => c.owner.gameObject == g);
-					foreach (var g in all)
-						foreach (var m in g.components.OfType<MonoBehaviour>().Where(x => x.awoken && !x.destroyed).ToList()) Call(m, "OnDestroy");
-					go.transform.parentTr?.children.Remove(go.transform);
-					go.transform.parentTr = null;
-					foreach (var g in all)
-					{
-						g.destroyed = true;
-						foreach (var c in g.components) { c.destroyed = true; components.Remove(c); }
-						objects.Remove(g);
-					}
-					break;
-				case Transform tr:
-					Debug.LogError("Destroying the transform component is not permitted; destroy the GameObject instead.");
-					break;
-				case Component c:
-					if (c is Behaviour b) Deactivate(b);
-					if (c is MonoBehaviour mb) { StopCoroutines(mb, _ => true); if (mb.awoken) Call(mb, "OnDestroy"); }
-					c.destroyed = true;
-					c.gameObject.components.Remove(c);
-					components.Remove(c);
-					break;
-				default:
-					if (obj is ScriptableObject) Call(obj, "OnDestroy");
-					obj.destroyed = true;
-					break;
+				g.destroyed = true;
+				foreach (var c in g.components) { c.destroyed = true; components.Remove(c); }
+				objects.Remove(g);
 			}
-		}
-
-		// ---- Instantiate: clone a hierarchy, remapping references into it ----
-		internal static Object Instantiate(Object original, Transform parent, Vector3? position, Quaternion? rotation, bool worldPositionStays = false)
-		{
-			if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
-			var map = new Dictionary<Object, Object>();
-			if (original is ScriptableObject so)
-				return CreateScriptable(so.GetType(), n => { Serializer.CopyFields(so, n, map); n.name = so.name + "(Clone)"; });
-			GameObject source = original is Component comp ? comp.gameObject : (GameObject)original;
-			GameObject clone = CloneObject(source, null, map);
-			clone.name = source.name + "(Clone)";
-			foreach (var pair in map.ToList())
-				if (pair.Key is Component from && !(from is Transform)) Serializer.CopyFields(from, pair.Value, map);
-			if (parent != null) clone.transform.Reparent(parent, worldPositionStays);
-			if (position.HasValue) clone.transform.position = position.Value;
-			if (rotation.HasValue) clone.transform.rotation = rotation.Value;
-			if (loaded)
-				foreach (var g in Subtree(clone).ToList())
-					if (g.activeInHierarchy) ActivateObject(g);
-			return map[original];
-		}
-
-		static GameObject CloneObject(GameObject src, Transform parent, Dictionary<Object, Object> map)
-		{
-			var go = new GameObject(src.name) { tag = src.tag, layer = src.layer };
-			go.activeSelfValue = src.activeSelfValue;
-			map[src] = go;
-			map[src.transform] = go.transform;
-			if (parent != null) go.transform.Reparent(parent, false);
-			go.transform.localPosition = src.transform.localPosition;
-			go.transform.localRotation = src.transform.localRotation;
-			go.transform.localScale = src.transform.localScale;
-			foreach (var c in src.components.Where(c => !(c is Transform) && !c.destroyed))
-			{
-				var n = CreateComponent(go, c.GetType());
-				if (c is Behaviour cb) ((Behaviour)n).EnabledSilently(cb.enabled);
-				map[c] = n;
-			}
-			foreach (var child in src.transform.children) CloneObject(child.gameObject, go.transform, map);
-			return go;
 		}
 	}
 }

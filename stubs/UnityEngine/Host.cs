@@ -19,7 +19,6 @@ namespace UnityEngine
 			set { dataPath = value; PlayerPrefs.Unload(); }
 		}
 		public static IEnumerable<GameObject> AllObjects => Engine.Live.ToList();
-		public static bool Loaded => Engine.loaded;
 		public static string Identifier = "com.example.game";
 		public static NetworkReachability InternetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 
@@ -43,27 +42,20 @@ namespace UnityEngine
 			Time.Advance(FrameStep);
 			Input.BeginFrame();
 			Engine.RunStarts();
-			Engine.Broadcast("FixedUpdate");
 			Engine.Broadcast("Update");
 			Engine.RunCoroutines(false);
 			Animator.Tick();
-			Engine.Broadcast("LateUpdate");
 			Engine.Broadcast("OnGUI");
 			Engine.RunCoroutines(true);
 			Engine.RunDestroys();
 			Input.EndFrame();
 		}
 
-		// Frames for that much game time (real frame time while Time.timeScale is 0).
+		// Frames for that much game time.
 		public static void Run(float seconds)
 		{
-			double start = Time.timeExact, real = 0;
-			while (!QuitRequested)
-			{
-				if (Time.timeScale > 0 ? Time.timeExact - start >= seconds - 1e-6 : real >= seconds - 1e-6) break;
-				Step();
-				real += FrameStep;
-			}
+			double start = Time.timeExact;
+			while (!QuitRequested && Time.timeExact - start < seconds - 1e-6) Step();
 		}
 
 		public static void SetScreen(int width, int height) => Screen.Set(width, height);

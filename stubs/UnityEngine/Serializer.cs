@@ -1,5 +1,5 @@
 // Stand-in for Unity's serializer (the engine is not available here): the empty values it gives
-// serialized fields, the field copy behind Instantiate, and asset field values read from JSON.
+// serialized fields, and asset field values read from JSON.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -21,9 +21,9 @@ namespace UnityEngine
 		{
 			for (Type k = type; k != null && !IsBase(k); k = k.BaseType)
 			{
+				if (IsEngineType(k)) break;  // engine components keep their own state
 				foreach (var f in k.GetFields(Fields))
 				{
-					if (IsEngineType(k)) { yield return f; continue; }  // engine components: all their state
 					if (f.IsInitOnly || f.IsNotSerialized || f.IsDefined(typeof(System.Runtime.CompilerServices.CompilerGeneratedAttribute))) continue;
 					if (f.IsPublic || f.IsDefined(typeof(SerializeField), true)) yield return f;
 				}
@@ -41,7 +41,6 @@ namespace UnityEngine
 			if (obj == null || depth > 7) return;
 			foreach (var f in SerializedFields(obj.GetType()))
 			{
-				if (IsEngineType(f.DeclaringType) && f.DeclaringType.Assembly == typeof(Object).Assembly) continue;
 				Type t = f.FieldType;
 				object v = f.GetValue(obj);
 				if (v == null)
@@ -58,48 +57,11 @@ namespace UnityEngine
 			}
 		}
 
-		// Copies the serialized fields of one object onto another, remapping references found in map.
-		internal static void CopyFields(object from, object to, Dictionary<Object, Object> map)
-		{
-			foreach (var f in SerializedFields(from.GetType()))
-				f.SetValue(to, Clone(f.GetValue(from), map, 0));
-		}
-
-		static object Clone(object v, Dictionary<Object, Object> map, int depth)
-		{
-			switch (v)
-			{
-				case null: return null;
-				case Object o: return map.TryGetValue(o, out var m) ? m : o;
-				case string _: return v;
-				case Array a:
-					var arr = Array.CreateInstance(a.GetType().GetElementType(), a.Length);
-					for (int i = 0; i < a.Length; i++) arr.SetValue(Clone(a.GetValue(i), map, depth), i);
-					return arr;
-				case AnimationCurve c: return new AnimationCurve(c.keys);
-			}
-			Type t = v.GetType();
-			if (IsList(t))
-			{
-				var list = (IList)Activator.CreateInstance(t);
-				foreach (var e in (IList)v) list.Add(Clone(e, map, depth));
-				return list;
-			}
-			if (IsSerializableClass(t) && depth < 10)
-			{
-				object n = Activator.CreateInstance(t, true);
-				foreach (var f in SerializedFields(t)) f.SetValue(n, Clone(f.GetValue(v), map, depth + 1));
-				return n;
-			}
-			return v;
-		}
-
 		// ---- JSON asset values: fields by name ----
 		internal static void ApplyJson(object target, JsonElement json)
 		{
 			foreach (var p in json.EnumerateObject())
 			{
-				if (p.Name == "$type") continue;
 				FieldInfo f = null;
 				for (Type k = target.GetType(); k != null && f == null; k = k.BaseType) f = k.GetField(p.Name, Fields);
 				if (f == null) { Debug.LogWarning("asset " + target.GetType().Name + " has no field " + p.Name); continue; }
