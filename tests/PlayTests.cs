@@ -7,6 +7,7 @@ using System.Reflection;
 using System.Text;
 using System.Text.RegularExpressions;
 using Xunit;
+using static GameRun;
 
 /// <summary>
 /// Jobs of play (launch, tutorial, a round, CoreLogic keys, animations, build counters) through the
@@ -52,11 +53,10 @@ public class PlayTests
 
 		public void NothingLogged() => Assert.DoesNotMatch("exception:|error:", printed.ToString());
 
-		public dynamic Data => Game.Static("GameDataSingleton", "GetInstance");
+		public dynamic Data => Game.Data;
 		public dynamic Instance(string type) => Game.Static(type, "Instance");
 
-		public dynamic Find(string name) =>
-			((IEnumerable)Game.Type("UnityEngine.Host").GetProperty("AllObjects").GetValue(null)).Cast<dynamic>().First(g => g.name == name);
+		public dynamic Find(string name) => Game.Object(name);
 
 		public dynamic Component(string name, string type) => Find(name).GetComponent(Game.Type(type));
 
@@ -65,34 +65,6 @@ public class PlayTests
 			Run("wait " + (seconds - (float)Game.Type("UnityEngine.Time").GetProperty("timeSinceLevelLoad").GetValue(null)).ToString(Inv));
 
 		public dynamic Vector(float x, float y) => Activator.CreateInstance(Game.Type("UnityEngine.Vector3"), x, y, 0f);
-	}
-
-	/// <summary>A device whose saved data the setup changed (a restart after it).</summary>
-	static GameRun Device(Action<dynamic> setup)
-	{
-		var first = new GameRun();
-		dynamic data = first.Static("GameDataSingleton", "GetInstance");
-		setup(data);
-		data.SaveData();
-		return new GameRun(first.DataPath);
-	}
-
-	/// <summary>A game was played before and the next gift waits two minutes: rounds end on the score view.</summary>
-	static GameRun Played() => Device(d =>
-	{
-		d.TotalGamesPlayed = 1;
-		d.FreeGiftIndex = 1;
-		d.LastFreeGiftTime = DateTime.Now.Ticks.ToString();
-	});
-
-	static List<(string kind, float x, float y)> Pieces(string show) =>
-		Regex.Matches(show, @"piece (\w+) x=(\S+) y=(\S+)")
-			.Select(m => (m.Groups[1].Value, float.Parse(m.Groups[2].Value, Inv), float.Parse(m.Groups[3].Value, Inv))).ToList();
-
-	static string Label(string show, string name)
-	{
-		var m = Regex.Match(show, "^label " + name + ": (.*)$", RegexOptions.Multiline);
-		return m.Success ? m.Groups[1].Value : null;
 	}
 
 	static int Lives(string show) => int.Parse(Regex.Match(show, @"^lives: (\d+)", RegexOptions.Multiline).Groups[1].Value);

@@ -6,6 +6,7 @@ using System.Linq;
 using System.Reflection;
 using System.Text.RegularExpressions;
 using Xunit;
+using static GameRun;
 
 /// <summary>Jobs 4, 5, 6, 7 and 12: the score view, its banners, the free gift, the buy-character
 /// banner and saved progress; then the rules they rest on.</summary>
@@ -21,25 +22,6 @@ public class ScoreTests
 		"wait 0.5", "touch 500", "wait 6.5", "touch 700", "wait 7", "touch 100", "wait 30", "release",
 		"tap 600 450", "tap 600 450", "wait 2", "tap 600 450",
 	};
-
-	static dynamic Data(GameRun game) => game.Static("GameDataSingleton", "GetInstance");
-
-	/// <summary>A device that has played one game and had its first gift, restarted: the main menu.</summary>
-	static GameRun Played(Action<dynamic> more = null)
-	{
-		var first = new GameRun();
-		dynamic data = Data(first);
-		data.TotalGamesPlayed = 1;
-		data.FreeGiftIndex = 1;
-		data.LastFreeGiftTime = DateTime.Now.Ticks.ToString(Inv);
-		more?.Invoke(data);
-		data.SaveData();
-		return new GameRun(first.DataPath);
-	}
-
-	static List<(string kind, float x, float y)> Pieces(string show) =>
-		Regex.Matches(show, @"piece (\w+) x=(\S+) y=(\S+)")
-			.Select(m => (m.Groups[1].Value, float.Parse(m.Groups[2].Value, Inv), float.Parse(m.Groups[3].Value, Inv))).ToList();
 
 	/// <summary>Plays a round from its start until gameplay is left: the car steers under the lowest
 	/// piece for the first game seconds given, then parks far left so that the lives run out.</summary>
@@ -61,16 +43,8 @@ public class ScoreTests
 		return log;
 	}
 
-	static string Label(string show, string name) =>
-		show.Split('\n').Where(l => l.StartsWith("label " + name + ": ")).Select(l => l.Substring(name.Length + 8)).LastOrDefault();
-
 	/// <summary>The component of that type on the scene object of that name, active or not.</summary>
-	static dynamic Part(GameRun game, string objectName, string type)
-	{
-		foreach (dynamic go in (IEnumerable)game.Type("UnityEngine.Host").GetProperty("AllObjects").GetValue(null))
-			if (go.name == objectName) return go.GetComponent(game.Type(type));
-		throw new ArgumentException(objectName);
-	}
+	static dynamic Part(GameRun game, string objectName, string type) => game.Object(objectName).GetComponent(game.Type(type));
 
 	static bool Shown(GameRun game, string objectName) => (bool)Part(game, objectName, "UnityEngine.Transform").gameObject.activeInHierarchy;
 
@@ -101,7 +75,7 @@ public class ScoreTests
 		Assert.Null(Label(log, "NewBest"));
 
 		string second = Round(game, steer: 25), opened = game.Run("show");
-		dynamic data = Data(game);
+		dynamic data = game.Data;
 		int score = data.LastScore, coins = data.LastGameCurrency, total = data.TotalCurrency;
 		Assert.True(score > 0 && coins > 0);
 		Assert.Equal(score.ToString(Inv), Label(opened, "LastScore"));
@@ -151,7 +125,7 @@ public class ScoreTests
 		log += Round(game, steer: 25) + (show = game.Run("show"));
 		Assert.Null(Label(show, "RateText"));
 		Assert.NotNull(Label(show, "VideoText"));
-		dynamic data = Data(game);
+		dynamic data = game.Data;
 		int coins = data.LastGameCurrency, total = data.TotalCurrency;
 		Assert.True(coins > 0);
 		log += show = game.Run("click WatchVideo");
@@ -176,22 +150,22 @@ public class ScoreTests
 		Assert.Equal("Cherry", Label(show, "GiftCarName"));
 		log += show = game.Run("tap 600 450", "wait 2", "tap 600 450");
 		Assert.Contains("view: score", show);
-		Assert.Equal(1, (int)Data(game).HaveCharacter01);
+		Assert.Equal(1, (int)game.Data.HaveCharacter01);
 
 		log += show = Round(game);
 		Assert.DoesNotContain("beforesurprisebox", show);     // the second gift waits 120 s
 
-		Data(game).LastFreeGiftTime = Ticks(121);
+		game.Data.LastFreeGiftTime = Ticks(121);
 		log += show = Round(game);
 		Assert.Contains("view: beforesurprisebox", show);
-		int before = Data(game).TotalCurrency;
+		int before = game.Data.TotalCurrency;
 		log += show = game.Run("tap 600 450", "show");
 		Assert.Null(Label(show, "GiftCarName"));
 		int amount = int.Parse(Label(show, "GiftAmount"), Inv);
 		Assert.Contains(amount, new[] { 10, 25, 50, 100 });
 		log += game.Run("tap 600 450", "wait 2");
-		Assert.Equal(before + amount, (int)Data(game).TotalCurrency);
-		Assert.Equal(2, (int)Data(game).FreeGiftIndex);
+		Assert.Equal(before + amount, (int)game.Data.TotalCurrency);
+		Assert.Equal(2, (int)game.Data.FreeGiftIndex);
 		log += show = game.Run("tap 600 450");
 		Assert.Contains("view: score", show);
 		Assert.DoesNotContain("exception", log);
@@ -217,10 +191,10 @@ public class ScoreTests
 			"click NoAdsClose", "click Shop", "drag -300", "click Select", "click ShopBack");
 		log += Round(game, steer: 25, start: "click Play");
 		log += game.Run("click RateNever");     // the rate-us choice, the last thing set before the app stops
-		dynamic was = Data(game);
+		dynamic was = game.Data;
 
 		var again = new GameRun(game.DataPath);
-		dynamic data = Data(again);
+		dynamic data = again.Data;
 		var names = new[] { "TotalCurrency", "TotalGamesPlayed", "BestScore", "LastScore", "HaveCharacter01",
 			"SelectedCharacter", "IsAudioEnabled", "FreeGiftIndex", "IsRateUsCancelled", "AreAdsRemoved" };
 		Func<object, string> values = d => string.Join(" ", names.Select(n => n + "=" + d.GetType().GetField(n).GetValue(d)));
@@ -242,7 +216,7 @@ public class ScoreTests
 	public void GiftIsDueAfterTheWaitOfItsIndexAndTheFirstAtOnce()
 	{
 		var game = new GameRun();
-		dynamic data = Data(game), gifts = data.freeGiftManager;     // waits 0, 120, 600, 3600 s
+		dynamic data = game.Data, gifts = data.freeGiftManager;     // waits 0, 120, 600, 3600 s
 		var cases = new (int index, string time, bool gift, int indexAfter)[]
 		{
 			(0, Ticks(0), true, 0), (0, "", true, 0), (1, Ticks(119), false, 1), (1, Ticks(121), true, 1),
@@ -279,7 +253,7 @@ public class ScoreTests
 	public void ScoreViewVideoEveryGamesBetweenAdsUnlessAdsRemoved()
 	{
 		var game = new GameRun();
-		dynamic data = Data(game);     // gamesBetweenAds 3; the first visit after a fresh install shows none
+		dynamic data = game.Data;     // gamesBetweenAds 3; the first visit after a fresh install shows none
 		var cases = new (int games, int removed, bool ad)[] { (3, 0, false), (4, 0, false), (6, 0, true), (6, 0, false), (9, 1, false), (12, 0, true) };
 		game.Run("wait 1");
 		foreach (var c in cases)
@@ -296,7 +270,7 @@ public class ScoreTests
 	public void RewardedVideoBannerEveryGamesToNewVideo()
 	{
 		var game = new GameRun();
-		dynamic data = Data(game), banner = Part(game, "VideoBanner", "IncentVideo_Banner");     // gamesToNewVideo 2
+		dynamic data = game.Data, banner = Part(game, "VideoBanner", "IncentVideo_Banner");     // gamesToNewVideo 2
 		for (int games = 0; games <= 5; games++)
 		{
 			data.CanSeeNewVideo = 0;
@@ -323,7 +297,7 @@ public class ScoreTests
 	public void RateUsAfterEnoughGamesUntilRatedOrDeclinedAndTheChoiceIsSaved()
 	{
 		var game = new GameRun();
-		dynamic data = Data(game), banner = Part(game, "RateUsBanner", "RateUs_Banner");     // 2 games in the session and in all
+		dynamic data = game.Data, banner = Part(game, "RateUsBanner", "RateUs_Banner");     // 2 games in the session and in all
 		var cases = new (int session, int total, int done, int cancelled, bool shown)[]
 		{
 			(1, 5, 0, 0, false), (2, 1, 0, 0, false), (2, 2, 0, 0, true), (5, 9, 1, 0, false), (5, 9, 0, 1, false),
@@ -343,14 +317,14 @@ public class ScoreTests
 		Assert.True((bool)banner.CheckIfIsAvailable());
 		Assert.Contains("url: https://play.google.com/store/apps/details?id=", CallPrinted(game, () => banner.RateUsButton()));
 		Assert.False((bool)banner.CheckIfIsAvailable());
-		Assert.Equal(1, (int)Data(new GameRun(game.DataPath)).IsRateUsDone);
+		Assert.Equal(1, (int)new GameRun(game.DataPath).Data.IsRateUsDone);
 	}
 
 	[Fact]
 	public void ForksLeavingGameplayGiftFirstThenBuyCharacter()
 	{
 		var game = new GameRun();
-		dynamic data = Data(game);     // the extra car costs 50
+		dynamic data = game.Data;     // the extra car costs 50
 		object forks = Part(game, "GamePlayView", "ViewForkManager");
 		data.FreeGiftIndex = 1;
 		var cases = new (double giftAgo, int coins, int games, int lockedCar, string next)[]

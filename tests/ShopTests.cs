@@ -15,8 +15,6 @@ public class ShopTests
 		return (string)appData.GetType().GetField(name).GetValue(appData);
 	}
 
-	static dynamic Data(GameRun game) => game.Static("GameDataSingleton", "GetInstance");
-
 	static dynamic Find(GameRun game, string type) =>
 		game.Type("UnityEngine.Object").GetMethod("FindObjectOfType", new[] { typeof(Type) }).Invoke(null, new object[] { game.Type(type) });
 
@@ -32,7 +30,7 @@ public class ShopTests
 	/// <summary>Reads (or, given a value, sets) HaveCharacterNN.</summary>
 	static int Have(GameRun game, int car, int? set = null)
 	{
-		object data = Data(game);
+		object data = game.Data;
 		var field = data.GetType().GetField("HaveCharacter" + car.ToString("00"));
 		if (set != null) field.SetValue(data, set.Value);
 		return (int)field.GetValue(data);
@@ -43,7 +41,7 @@ public class ShopTests
 	{
 		var game = new GameRun();
 		Run(game, "tap 600 450");
-		Data(game).TotalCurrency = coins;
+		game.Data.TotalCurrency = coins;
 		return game;
 	}
 
@@ -78,7 +76,7 @@ public class ShopTests
 		string bought = Run(game, "click BuyCoins", "show");
 		Assert.Contains("label ShopCoins: 50", bought);
 		Assert.Contains("button Select: enabled", bought);
-		Assert.Equal(1, (int)Data(game).HaveCharacter11);
+		Assert.Equal(1, (int)game.Data.HaveCharacter11);
 		Run(game, "click Select");
 		AssertPlayerCar(game, 11, halo: true);
 
@@ -88,16 +86,16 @@ public class ShopTests
 		Assert.Contains("button BuyCoins: disabled", store);
 		foreach (string product in new[] { "Character10", "UnlockAll", "RemoveAds" })
 			Assert.Contains("purchase: " + Product(game, product) + "\npurchase answer: not paid", store);
-		Assert.Equal(0, (int)Data(game).HaveCharacter10);
-		Assert.Equal(0, (int)Data(game).AllCharsUnlocked);
-		Assert.Equal(0, (int)Data(game).AreAdsRemoved);
-		Assert.False((bool)Data(game).PlayerBuying);
+		Assert.Equal(0, (int)game.Data.HaveCharacter10);
+		Assert.Equal(0, (int)game.Data.AllCharsUnlocked);
+		Assert.Equal(0, (int)game.Data.AreAdsRemoved);
+		Assert.False((bool)game.Data.PlayerBuying);
 
 		var restarted = new GameRun(game.DataPath);
 		Run(restarted);
-		Assert.Equal(11, (int)Data(restarted).SelectedCharacter);
+		Assert.Equal(11, (int)restarted.Data.SelectedCharacter);
 		AssertPlayerCar(restarted, 11, halo: true);
-		Assert.Equal(50, (int)Data(restarted).TotalCurrency);
+		Assert.Equal(50, (int)restarted.Data.TotalCurrency);
 		Run(restarted, "tap 600 450", "click Shop", "wait 0.5", "click Select");
 		AssertPlayerCar(restarted, 0, halo: false);
 	}
@@ -107,10 +105,10 @@ public class ShopTests
 	{
 		// a device that played before: no warm-up and no tutorial
 		var first = new GameRun();
-		Data(first).TotalGamesPlayed = 1;
-		Data(first).SaveData();
+		first.Data.TotalGamesPlayed = 1;
+		first.Data.SaveData();
 		var game = new GameRun(first.DataPath);
-		dynamic audio = Data(game).audioManager;
+		dynamic audio = game.Data.audioManager;
 
 		string open = Run(game, "click Options", "wait 1.5", "show");
 		Assert.Contains("button Sound: enabled", open);
@@ -118,7 +116,7 @@ public class ShopTests
 		Run(game, "click Sound");
 		Assert.True((bool)audio.AudioMute);
 		Assert.False((bool)audio.sourceMusic.isPlaying);
-		Assert.Equal(0, (int)Data(game).IsAudioEnabled);
+		Assert.Equal(0, (int)game.Data.IsAudioEnabled);
 
 		string actions = Run(game, "click Restore", "click RateUs", "click ShareApp", "click Leaderboards", "answer yes");
 		Assert.Contains("restore purchases", actions);
@@ -141,13 +139,13 @@ public class ShopTests
 		// the sound choice lasts after a restart, and switching it back plays the music again
 		var restarted = new GameRun(game.DataPath);
 		Run(restarted);
-		dynamic audio2 = Data(restarted).audioManager;
+		dynamic audio2 = restarted.Data.audioManager;
 		Assert.True((bool)audio2.AudioMute);
 		Assert.False((bool)audio2.sourceMusic.isPlaying);
 		Run(restarted, "click Options", "wait 1.5", "click Sound");
 		Assert.False((bool)audio2.AudioMute);
 		Assert.True((bool)audio2.sourceMusic.isPlaying);
-		Assert.Equal(1, (int)Data(new GameRun(game.DataPath)).IsAudioEnabled);
+		Assert.Equal(1, (int)new GameRun(game.DataPath).Data.IsAudioEnabled);
 	}
 
 	[Fact]
@@ -193,7 +191,7 @@ public class ShopTests
 
 		string after = Run(game, "click BuyCoins", "show");
 		Assert.Contains("label ShopCoins: " + (enabled ? coins - 50 : coins), after);
-		Assert.Equal(enabled ? 1 : 0, (int)Data(game).HaveCharacter01);
+		Assert.Equal(enabled ? 1 : 0, (int)game.Data.HaveCharacter01);
 		Assert.Equal(enabled, after.Contains("button Select: enabled"));
 	}
 
@@ -202,7 +200,7 @@ public class ShopTests
 	{
 		// every car owned one by one: the last coin purchase switches it off, a refund back on
 		var game = MainMenu(coins: 1200);
-		dynamic data = Data(game);
+		dynamic data = game.Data;
 		for (int i = 1; i <= 10; i++) Have(game, i, 1);
 		Assert.Contains("button UnlockAll: enabled", Run(game, "click Shop", "drag -3300", "wait 0.5", "show"));
 		Assert.Contains("button UnlockAll: disabled", Run(game, "click BuyCoins", "show"));
@@ -232,7 +230,7 @@ public class ShopTests
 	public void StoreResultsUnlockWhenPaidRefundWhenRefundedAndAlwaysClearPlayerBuying()
 	{
 		var game = MainMenu();
-		dynamic data = Data(game);
+		dynamic data = game.Data;
 		var bridge = game.Type("LabCave.Bridge");
 		Run(game, "click Shop", "drag -600", "wait 0.5");
 
