@@ -24,7 +24,7 @@ namespace UnityEngine
 				if (IsEngineType(k)) break;  // engine components keep their own state
 				foreach (var f in k.GetFields(Fields))
 				{
-					if (f.IsInitOnly || f.IsNotSerialized || f.IsDefined(typeof(System.Runtime.CompilerServices.CompilerGeneratedAttribute))) continue;
+					if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute)) || f.IsDefined(typeof(System.Runtime.CompilerServices.CompilerGeneratedAttribute))) continue;
 					if (f.IsPublic || f.IsDefined(typeof(SerializeField), true)) yield return f;
 				}
 			}
