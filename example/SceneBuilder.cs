@@ -518,7 +518,7 @@ namespace Example
 
 			var menu = View<MainMenuView>("MainMenuView", VN.mainmenu, VN.gameplay);
 			menu.mediaMessage = new[] { "I am bouncing candies into a truck with my jelly car!", "Catch the candies with your jelly car!" };
-			Label("Title", menu.gameObject, 0, 250, "JELLY CAR");
+			Label("Title", menu.gameObject, 0, 250, "BOUNCE THE CANDIES");
 			Go("Play", menu.gameObject, 0, 0, VN.gameplay);
 			Pulse(Button("Share", menu.gameObject, -450, -350, menu, "ShareMedia"));
 
