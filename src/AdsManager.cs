@@ -109,6 +109,7 @@ public class AdsManager : ScriptableObject
 		if (GameDataSingleton.GetInstance.AreAdsRemoved == 0 && !this.isBannerOnScreen && Tapdaq.AdManager.IsBannerReady())
 		{
 			Tapdaq.AdManager.ShowBanner (this.position);
+			this.isBannerOnScreen = true;
         }
 	}
 
@@ -121,13 +122,11 @@ public class AdsManager : ScriptableObject
     }
 
 	/// <summary>
-	/// Runs on banner availability: marks it loaded and on screen, and reserves a 320×50 area when
-	/// resizing is on.
+	/// Runs on banner availability: marks it loaded, and reserves a 320×50 area when resizing is on.
 	/// </summary>
 	public void NeedViewportResize()
 	{
 		GameDataSingleton.GetInstance.IsBannerLoaded = 1;
-		this.isBannerOnScreen = true;
         if (this.resizeViewport)
         {
             Rect rect;

@@ -202,7 +202,7 @@ public class AudioManager : MonoBehaviour
 
 	/// <summary>
 	/// Both branches do the same: unmute, cancel fades, then start music instantly (restoring
-	/// listener volume) or fade it in from zero.
+	/// listener and music volume) or fade it in from zero.
 	/// </summary>
 	public void PlayMusic(bool instant=false)
 	{
@@ -215,6 +215,7 @@ public class AudioManager : MonoBehaviour
 			if (instant)
 			{
 				EnableAudioListener ();
+				sourceMusic.volume = sourceMusicVolume;
                 sourceMusic.Play();
 			}
 			else		
@@ -230,6 +231,7 @@ public class AudioManager : MonoBehaviour
 			if (instant)
 			{
 				EnableAudioListener ();
+				sourceMusic.volume = sourceMusicVolume;
                 sourceMusic.Play();
 			}
 			else		

@@ -19,7 +19,11 @@ public class BuildVersionControl : ScriptableObject
     {
         get
         {
+#if UNITY_IOS
+            return iOSDevelopmentVersion;
+#else
             return androidDevelopmentVersion;
+#endif
         }
     }
 

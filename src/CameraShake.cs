@@ -28,10 +28,9 @@ public class CameraShake : MonoBehaviour {
 		isShaking = false;
 	}
 
-	void MoveCamera(){
-		// Both axes move in the same call, so calling this from both the X and Y checks moves the
-		// camera twice per frame when both are inside their limits.
-		Vector2 desplazamiento = new Vector2 (speedDisplacement.x * dirDisplacement.x, speedDisplacement.y * dirDisplacement.y) * Time.deltaTime;
+	void MoveCamera(Vector2 axis){
+		// Moves only the axis given, so the X and Y checks each move their own axis once per frame.
+		Vector2 desplazamiento = new Vector2 (speedDisplacement.x * dirDisplacement.x * axis.x, speedDisplacement.y * dirDisplacement.y * axis.y) * Time.deltaTime;
 		myTr.Translate (desplazamiento);
 	}
 
@@ -71,7 +70,7 @@ public class CameraShake : MonoBehaviour {
 	void Xdisplacement(){
 		if (dirDisplacement.x == 1) {
 			if (myTr.position.x < initPosition.x + maxDisplacement.x) {
-				MoveCamera ();
+				MoveCamera (Vector2.right);
 			} else {
 				// Direction flips only after the limit is passed, so the camera can overshoot
 				// maxDisplacement by one frame's step.
@@ -79,7 +78,7 @@ public class CameraShake : MonoBehaviour {
 			}
 		} else {
 			if (myTr.position.x > initPosition.x - maxDisplacement.x) {
-				MoveCamera ();
+				MoveCamera (Vector2.right);
 			} else {
 				dirDisplacement = new Vector2 (dirDisplacement.x * -1, dirDisplacement.y);
 			}
@@ -89,13 +88,13 @@ public class CameraShake : MonoBehaviour {
 	void Ydisplacement(){
 		if (dirDisplacement.y == 1) {
 			if (myTr.position.y < initPosition.y + maxDisplacement.y) {
-				MoveCamera ();
+				MoveCamera (Vector2.up);
 			} else {
 				dirDisplacement = new Vector2 (dirDisplacement.x, dirDisplacement.y * -1);
 			}
 		} else {
 			if (myTr.position.y > initPosition.y - maxDisplacement.y) {
-				MoveCamera ();
+				MoveCamera (Vector2.up);
 			} else {
 				dirDisplacement = new Vector2 (dirDisplacement.x, dirDisplacement.y * -1);
 			}

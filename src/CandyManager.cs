@@ -17,10 +17,11 @@ public class CandyManager : MonoBehaviour
 
     private void Awake()
     {
-        // A duplicate destroys its object but still overwrites instance with itself.
+        // A duplicate destroys its object and leaves instance as it is.
         if (instance != null && instance != this)
         {
             Destroy(this.gameObject);
+            return;
         }
         instance = this;
     }

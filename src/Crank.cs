@@ -15,13 +15,14 @@ public class Crank : MonoBehaviour
     }
 
     /// <summary>
-    /// A duplicate destroys its object but still takes over instance.
+    /// A duplicate destroys its object and leaves instance as it is.
     /// </summary>
     private void Awake()
     {
         if (instance != null && instance != this)
         {
             Destroy(this.gameObject);
+            return;
         }
         instance = this;
     }

@@ -36,7 +36,7 @@ public class DropDown : MonoBehaviour {
 				StartCoroutine (DisableIcons ());
 			}
 			if(hideToolIcon){
-				toolIcon.SetActive(false);
+				toolIcon.SetActive(!isActived);
 			}
 		}
 	}
@@ -62,11 +62,12 @@ public class DropDown : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Snaps icons to their start without animating and shows the tool icon again, only if the menu
-	/// was open.
+	/// Lets clicks in again; snaps icons to their start without animating and shows the tool icon
+	/// again, only if the menu was open.
 	/// </summary>
 	public void Reset(){
 		StopAllCoroutines ();
+		canClick = true;
 		if(isActived){
 			isActived = false;
 			for(int i = totalIcons; i > 0 ; i--){

@@ -46,6 +46,7 @@ public class GameManager : MonoBehaviour
 		{
 			// If that is the case, we destroy other instances
 			Destroy(gameObject);
+			return;
 		}
 		
 		// Here we save our singleton instance

@@ -107,6 +107,7 @@ public class Jelly : MonoBehaviour
         if(instance != null && instance != this)
         {
             Destroy(this.gameObject);
+            return;
         }
         instance = this;
     }
@@ -281,31 +282,31 @@ public class Jelly : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Writes positions back in place; UpdatePosVel runs inside the same loop, but neighbours
-        // only use PrevPos, which is set after their own update.
+        // Writes positions back in place; UpdatePosVel runs only once every vertex is updated, so
+        // neighbours are all read with last frame's PrevPos.
         vertices = mesh.vertices;
         for (int ii = 0; ii < vertices.Length; ii++)
         {
-            // Because neighbours' PrevPos is overwritten before later vertices read it,
-            // lower-index vertices are seen with this frame's position.
             if (!vertexStruct[ii].Grounded) vertexStruct[ii].UpdateSprings(Time.deltaTime);
             vertices[ii] = vertexStruct[ii].CurrentPos;
-            vertexStruct[ii].UpdatePosVel();
         }
+        for (int ii = 0; ii < vertices.Length; ii++)
+            vertexStruct[ii].UpdatePosVel();
         mesh.vertices = vertices;
     }
 
     /// <summary>
-    /// Pushes down one of three fixed vertices depending on which side of the centre (±margin) the
-    /// hit was.
+    /// Pushes down one of the three middle vertices of the last row depending on which side of the
+    /// centre (±margin) the hit was.
     /// </summary>
     public void ApplyForce(Vector3 pos)
     {
+        int middle = (rows - 1) * columns + columns / 2;
         if (pos.x < transform.position.x - margin)
-            vertexStruct[11].ApplyForce(vForce);
+            vertexStruct[middle - 1].ApplyForce(vForce);
         else if (pos.x > transform.position.x + margin)
-            vertexStruct[13].ApplyForce(vForce);
+            vertexStruct[middle + 1].ApplyForce(vForce);
         else
-            vertexStruct[12].ApplyForce(vForce);
+            vertexStruct[middle].ApplyForce(vForce);
     }
 }

@@ -11,13 +11,17 @@ public class NGUIFreeStuffButtons : MonoBehaviour {
 	bool isAppInstalled;
 	
 	void Start () {
-		// The install listener is added only when an iOS scheme is set; otherwise isAppInstalled
-		// stays false.
-		if (SchemeiOSToTest != string.Empty)
+		// The install listener is added only when an Android scheme is set, the platform that
+		// OpenURL serves; otherwise isAppInstalled stays false.
+		if (SchemeAndroidToTest != string.Empty)
 		{
 			AlleTro.Bridge.addEventListener("PACKAGE_INSTALLED");
 			AlleTro.Bridge.OnPackageInstalled += checkPackageInstalled;
 		}
+	}
+
+	void OnDestroy () {
+		AlleTro.Bridge.OnPackageInstalled -= checkPackageInstalled;
 	}
 
 	public void OpenURL(){

@@ -33,6 +33,7 @@ public class ParticleManager : MonoBehaviour {
 		{
 			// If that is the case, we destroy other instances
 			Destroy(gameObject);
+			return;
 		}
 		
 		// Here we save our singleton instance

@@ -69,6 +69,7 @@ public class PatternManager : MonoBehaviour {
 		{
 			// If that is the case, we destroy other instances
 			Destroy(gameObject);
+			return;
 		}
 		
 		// Here we save our singleton instance

@@ -42,6 +42,7 @@ public class PlayerController : MonoBehaviour {
 		{
 			// If that is the case, we destroy other instances
 			Destroy(gameObject);
+			return;
 		}
 		
 		// Here we save our singleton instance

@@ -40,6 +40,7 @@ public class ScoreManager : MonoBehaviour {
 		{
 			//If that is the case, we destroy other instances
 			Destroy(gameObject);
+			return;
 		}
 		
 		//Here we save our singleton instance

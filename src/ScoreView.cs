@@ -124,8 +124,13 @@ public class ScoreView : View
 
 	public void AddCoins(int coinsAmount)
 	{
-		// A new count replaces any running one, so two animations never write the label at once.
+		// A new count replaces any running one, so two animations never write the label at once;
+		// the stopped count's looping sound goes with it.
 		StopAllCoroutines();
+		if(loopCoins != null)
+		{
+			DestroyImmediate(loopCoins.gameObject);
+		}
 		StartCoroutine(AddCoinsToGUI(coinsAmount));
 	}
 
@@ -204,7 +209,7 @@ public class ScoreView : View
 
 	private void OnScoreLoadedFromGameCenter(Notification note)
 	{
-		bestScore.text = GameDataSingleton.GetInstance.BestScore.ToString();
+		bestScore.text = "BEST: "+GameDataSingleton.GetInstance.BestScore.ToString();
 		lastScore.text = GameDataSingleton.GetInstance.LastScore.ToString();
 	}
 

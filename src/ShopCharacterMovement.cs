@@ -27,7 +27,7 @@ public class ShopCharacterMovement : MonoBehaviour {
 				MoveCharacter ();
 			else
 				RotateCharacter ();
-		} else if(myTr.localPosition.y >= startYPos){
+		} else {
 			myTr.localPosition = new Vector3 (myTr.localPosition.x, startYPos, myTr.localPosition.z);
 			myTr.localRotation = Quaternion.identity;
 		}

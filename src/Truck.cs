@@ -31,11 +31,12 @@ public class Truck : MonoBehaviour {
 
 	void Awake()
 	{
-		// A duplicate is destroyed, but instance is still reassigned to it below, so the newest
-		// Awake wins the reference.
+		// A duplicate is destroyed and leaves instance as it is, so the first Awake keeps the
+		// reference.
 		if (instance != null && instance != this) 
 		{
 			Destroy (this.gameObject);
+			return;
 		}
 		instance = this;
 	}
@@ -169,17 +170,20 @@ public class Truck : MonoBehaviour {
 
 	/// <summary>
 	/// The plain message always plays; non-coin catches also play the woo sound, bump the combo
-	/// before showing it, and score it.
+	/// before showing it, and score it. Each text runs its own animation, which replaces the one
+	/// still running there.
 	/// </summary>
 	public void TextAnim(bool coinsPattern = false)
 	{
-		StartCoroutine(textAnim.ComboAnim (false));
+		textAnim.StopAllCoroutines();
+		textAnim.StartCoroutine(textAnim.ComboAnim (false));
         if(!coinsPattern)
         {
             GameDataSingleton.GetInstance.audioManager.Play(wooAudio, Vector3.zero);
             ScoreManager.Instance.Combo += 1;
             
-            StartCoroutine(textAnim2.ComboAnim(true));
+            textAnim2.StopAllCoroutines();
+            textAnim2.StartCoroutine(textAnim2.ComboAnim(true));
         }
 	}
 

@@ -154,8 +154,10 @@ public class ViewManager : MonoBehaviour
         if (viewInList == false)
         {
             // If the view that we want to active is not in the list of views, just keep the same active
+            // (the first view of the list when none is active yet)
+            if (currentView == null)
+                currentView = gameViews[viewIndex];
             currentView.Active = true;
-            gameViews[viewIndex].Active = true;
         }
         else
         {

@@ -27,6 +27,7 @@ public class Zeppelin : MonoBehaviour {
 		if (instance != null && instance != this) 
 		{
 			Destroy (this.gameObject);
+			return;
 		}
 		instance = this;
 	}

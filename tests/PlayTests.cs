@@ -439,7 +439,7 @@ public class PlayTests
 	}
 
 	[Fact]
-	public void JellyPush_OnePushPerFiveHundredthsOfASecond()
+	public void JellyPush_OnePushPerFiveHundredthsOfASecond_AMiddlePushBendsBothSidesAlike()
 	{
 		var p = new Play(new GameRun());
 		dynamic gm = p.Instance("GameManager");
@@ -456,6 +456,40 @@ public class PlayTests
 		p.Run("wait 0.03");                                      // 4 frames: the window is over
 		gm.ApplyForce(middle);
 		Assert.Equal(-200f, Pending());
+
+		// a push in the middle bends both sides alike
+		p.Run("wait 0.2");
+		dynamic left = ((dynamic)Private(gm.jellyCar, "vertexStruct"))[11].CurrentPos, right = ((dynamic)Private(gm.jellyCar, "vertexStruct"))[13].CurrentPos;
+		Assert.True((float)left.y < 1.5f);
+		Assert.Equal((float)left.y, (float)right.y, 4);
+		Assert.Equal(-(float)left.x, (float)right.x, 4);
+		p.NothingLogged();
+	}
+
+	[Fact]
+	public void TruckText_ANewMessageReplacesTheOneStillFading()
+	{
+		var p = new Play(Played());
+		dynamic truck = p.Instance("Truck");
+		truck.TextAnim(true);
+		p.Run("wait 2");
+		truck.TextAnim(true);
+		Assert.NotNull(Label(p.Run("wait 1", "show"), "TruckText"));
+		p.NothingLogged();
+	}
+
+	[Fact]
+	public void Singletons_ASecondManagerDestroysItselfAndTheFirstStaysTheInstance()
+	{
+		var p = new Play(Played());
+		foreach (string type in new[] { "CandyManager", "Crank", "GameManager", "Zeppelin" })
+		{
+			object first = p.Instance(type);
+			dynamic copy = Activator.CreateInstance(p.Game.Type("UnityEngine.GameObject"), type + " copy");
+			copy.AddComponent(p.Game.Type(type));
+			p.Run("wait 0.1");
+			Assert.Same(first, (object)p.Instance(type));
+		}
 		p.NothingLogged();
 	}
 

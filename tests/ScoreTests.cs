@@ -122,7 +122,9 @@ public class ScoreTests
 		log += game.Run("click RateNow");
 		Assert.Contains("url: https://play.google.com/store/apps/details?id=", log);
 
-		log += Round(game, steer: 25) + (show = game.Run("show"));
+		log += game.Run("click Replay", "wait 3");
+		((dynamic)game.Static("ScoreManager", "Instance")).Coins = 9;   // enough for a count-up that runs on
+		log += Round(game, steer: 25, start: "wait 0") + (show = game.Run("show"));
 		Assert.Null(Label(show, "RateText"));
 		Assert.NotNull(Label(show, "VideoText"));
 		dynamic data = game.Data;
@@ -133,6 +135,8 @@ public class ScoreTests
 		Assert.Equal(total + coins, (int)data.TotalCurrency);
 		log += show = game.Run("wait 3", "show");
 		Assert.Equal((total + coins).ToString(Inv), Label(show, "TotalCoins"));
+		// the reward's count replaced the round's, looping coin sound and all
+		Assert.DoesNotContain("Audio: coinsLoop", ((IEnumerable)game.Type("UnityEngine.Host").GetProperty("AllObjects").GetValue(null)).Cast<dynamic>().Select(g => (string)g.name));
 		Assert.Null(Label(show, "VideoText"));
 
 		log += Round(game) + (show = game.Run("show"));

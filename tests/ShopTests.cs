@@ -91,6 +91,11 @@ public class ShopTests
 		Assert.Equal(0, (int)game.Data.AreAdsRemoved);
 		Assert.False((bool)game.Data.PlayerBuying);
 
+		// a car that loses the focus while it bobs below its start height is snapped back
+		dynamic caramel = game.Object("Character 10").transform.GetChild(1);
+		Run(game, "wait 0.03", "drag 300", "wait 0.5");
+		Assert.Equal(0f, (float)caramel.localPosition.y);
+
 		var restarted = new GameRun(game.DataPath);
 		Run(restarted);
 		Assert.Equal(11, (int)restarted.Data.SelectedCharacter);
@@ -142,9 +147,18 @@ public class ShopTests
 		dynamic audio2 = restarted.Data.audioManager;
 		Assert.True((bool)audio2.AudioMute);
 		Assert.False((bool)audio2.sourceMusic.isPlaying);
-		Run(restarted, "click Options", "wait 1.5", "click Sound");
+		// leaving the menu while its row opens lets the next click in
+		Assert.Contains("button Leaderboards: enabled", Run(restarted, "click Options", "click Shop", "click ShopBack", "click Options", "wait 1.5", "show"));
+		Run(restarted, "click Sound");
 		Assert.False((bool)audio2.AudioMute);
 		Assert.True((bool)audio2.sourceMusic.isPlaying);
+		audio2.StopMusic(false);                                 // faded out, then played at once: heard again
+		Run(restarted, "wait 1");
+		audio2.PlayMusic(true);
+		Assert.Equal((float)audio2.sourceMusicVolume, (float)audio2.sourceMusic.volume);
+		// with hideToolIcon the options icon hides while the row is open, and comes back on closing
+		restarted.Object("DropDownAndroid").GetComponent(restarted.Type("DropDown")).hideToolIcon = true;
+		Assert.Contains("button Options: enabled", Run(restarted, "click Options", "wait 1.5", "show"));
 		Assert.Equal(1, (int)new GameRun(game.DataPath).Data.IsAudioEnabled);
 	}
 
@@ -162,8 +176,8 @@ public class ShopTests
 		// outside the score view the reward's count-up cannot start on the hidden ScoreView: Unity logs
 		// that as an error and the coins are granted all the same
 		Assert.Contains("ad: rewarded video rewarded", game.Run("tap 200 800"));
-		// the banner counts as on screen from its load (AdsManager.NeedViewportResize), so "off" first
-		Assert.Equal("ad: banner shown\nad: banner hidden\n", Run(game, "tap 200 700", "tap 100 700", "tap 200 700"));
+		// a loaded banner shows on the first "on"
+		Assert.Equal("ad: banner shown\nad: banner hidden\n", Run(game, "tap 100 700", "tap 200 700"));
 		Assert.DoesNotContain("ad: video", Run(game, "click Shop", "click ShopBack", "wait 1"));
 	}
 
