@@ -58,9 +58,11 @@ public sealed class GameRun
 	/// <summary>The game's saved and session data (GameDataSingleton.GetInstance).</summary>
 	public dynamic Data => Static("GameDataSingleton", "GetInstance");
 
+	/// <summary>Every live scene object, active or not.</summary>
+	public IEnumerable<dynamic> Objects => ((IEnumerable)Type("UnityEngine.Host").GetProperty("AllObjects").GetValue(null)).Cast<dynamic>();
+
 	/// <summary>The scene object of that name, active or not.</summary>
-	public dynamic Object(string name) =>
-		((IEnumerable)Type("UnityEngine.Host").GetProperty("AllObjects").GetValue(null)).Cast<dynamic>().First(g => g.name == name);
+	public dynamic Object(string name) => Objects.First(g => g.name == name);
 
 	/// <summary>A device whose saved data the setup changed, restarted.</summary>
 	public static GameRun Device(Action<dynamic> setup)

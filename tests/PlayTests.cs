@@ -443,7 +443,8 @@ public class PlayTests
 	{
 		var p = new Play(new GameRun());
 		dynamic gm = p.Instance("GameManager");
-		dynamic top = ((dynamic)Private(gm.jellyCar, "vertexStruct"))[12];     // the middle of the top row
+		dynamic vertices = Private(gm.jellyCar, "vertexStruct");
+		dynamic top = vertices[12];                              // the middle of the top row
 		float Pending() => (float)((dynamic)Private(top, "CurrentForce")).y;
 		dynamic middle = p.Vector((float)p.Find("Player").transform.position.x, 0);
 
@@ -459,7 +460,7 @@ public class PlayTests
 
 		// a push in the middle bends both sides alike
 		p.Run("wait 0.2");
-		dynamic left = ((dynamic)Private(gm.jellyCar, "vertexStruct"))[11].CurrentPos, right = ((dynamic)Private(gm.jellyCar, "vertexStruct"))[13].CurrentPos;
+		dynamic left = vertices[11].CurrentPos, right = vertices[13].CurrentPos;
 		Assert.True((float)left.y < 1.5f);
 		Assert.Equal((float)left.y, (float)right.y, 4);
 		Assert.Equal(-(float)left.x, (float)right.x, 4);

@@ -136,7 +136,7 @@ public class ScoreTests
 		log += show = game.Run("wait 3", "show");
 		Assert.Equal((total + coins).ToString(Inv), Label(show, "TotalCoins"));
 		// the reward's count replaced the round's, looping coin sound and all
-		Assert.DoesNotContain("Audio: coinsLoop", ((IEnumerable)game.Type("UnityEngine.Host").GetProperty("AllObjects").GetValue(null)).Cast<dynamic>().Select(g => (string)g.name));
+		Assert.DoesNotContain("Audio: coinsLoop", game.Objects.Select(g => (string)g.name));
 		Assert.Null(Label(show, "VideoText"));
 
 		log += Round(game) + (show = game.Run("show"));
