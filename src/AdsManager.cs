@@ -129,10 +129,7 @@ public class AdsManager : ScriptableObject
 		GameDataSingleton.GetInstance.IsBannerLoaded = 1;
         if (this.resizeViewport)
         {
-            Rect rect;
-            rect = new Rect();
-
-            rect = new Rect(0, 0, 320, 50);
+            Rect rect = new Rect(0, 0, 320, 50);
 
             // FINAL CALL
             GamePlayScreen.GetInstance.ChangeCameraRect(rect);

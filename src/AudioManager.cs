@@ -310,7 +310,7 @@ public class AudioManager : MonoBehaviour
 
 		bool finished = false;
 
-		float InitialVolume = audioSource.volume;
+		float initialVolume = audioSource.volume;
 		while (!finished)
 		{
 			float currentTimeEvaluate = currentTransitionTime / this.fadeOutTotalTime;
@@ -325,7 +325,7 @@ public class AudioManager : MonoBehaviour
 			}
 			else
 			{
-				audioSource.volume = InitialVolume - currentTimeEvaluate * InitialVolume;
+				audioSource.volume = initialVolume - currentTimeEvaluate * initialVolume;
 				if (Time.timeScale == 0) 
 					currentTransitionTime += manualGainTTime;
 				else

@@ -6,13 +6,13 @@ using UnityEngine;
 /// </summary>
 public class BuyCharBannerFork : ViewForkOption
 {
-    int charactersPrice;
+    int extraCharacterPrice;
 
     void OnEnable()
     {
         // The price is read from the ShopView on each enable, so a ShopView has to exist in the
         // scene by then.
-        charactersPrice = FindObjectOfType<ShopView>().charactersPrice[BoughtTypes.EXTRACHAR];
+        extraCharacterPrice = FindObjectOfType<ShopView>().charactersPrice[BoughtTypes.EXTRACHAR];
     }
 
 
@@ -33,7 +33,7 @@ public class BuyCharBannerFork : ViewForkOption
             GameDataSingleton.GetInstance.HaveCharacter11 == (int)CharacterAvailableInGame.NO 
             )
         {
-            if (GameDataSingleton.GetInstance.TotalCurrency >= charactersPrice &&
+            if (GameDataSingleton.GetInstance.TotalCurrency >= extraCharacterPrice &&
                 GameDataSingleton.GetInstance.TotalGamesPlayed > 1)
             {
                 return true;

@@ -17,13 +17,13 @@ public class CamController : MonoBehaviour
         // Find all the cameras of the current scene
         Camera[] cams = Camera.allCameras;
         // Create a new camera rect from the safe area
-        Rect _rect = new Rect(rect.x / Screen.width, rect.y / Screen.height, rect.width / Screen.width, rect.height / Screen.height);
+        Rect viewportRect = new Rect(rect.x / Screen.width, rect.y / Screen.height, rect.width / Screen.width, rect.height / Screen.height);
         // Change the viewport of the cameras
         for (int i = 0; i < cams.Length; i++)
         {
             // Only cameras that exist at Start are adjusted. Cameras created later keep their own
             // rect.
-            cams[i].rect = _rect;
+            cams[i].rect = viewportRect;
             // No Neccesary, just to check in the consola each one
             Debug.Log("Camera " + i + " " + cams[i].rect);
         }

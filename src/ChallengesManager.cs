@@ -24,12 +24,12 @@ public class ChallengesManager : ScriptableObject
 			}
     }
 
-    public static void UpdateLeaderBoard(int dataToSave)
+    public static void UpdateLeaderBoard(int score)
     {
         // Scores are reported only while the player is signed in to the game services; otherwise
         // the score is dropped, not queued.
         if(GameDataSingleton.GetInstance.GameCenterAuth == true){
-                LabCave.Bridge.reportScore(dataToSave, AppData.GetInstance.leaderboardId);
+                LabCave.Bridge.reportScore(score, AppData.GetInstance.leaderboardId);
         }
     }
 

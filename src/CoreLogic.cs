@@ -41,7 +41,7 @@ public class CoreLogic : MonoBehaviour
 	#endregion
 
 	#region Protected variables
-	protected InputManager inputController;
+	protected InputManager inputManager;
 
 	//Notificaciones
 	protected Notification OnStartLevel;
@@ -70,10 +70,10 @@ public class CoreLogic : MonoBehaviour
 		NotificationCenter.defaultCenter.addListener (new OnNotificationDelegate (OnContinueForFreeTrue), NotificationTypes.oncontinueforfreetrue);
 		NotificationCenter.defaultCenter.addListener (new OnNotificationDelegate (OnContinueForFreeFalse), NotificationTypes.oncontinueforfreefalse);
 
-		inputController = car.GetComponent<InputManager> ();
+		inputManager = car.GetComponent<InputManager> ();
 		// Input stays off until StartGame finishes its delay, so the player cannot drive during
 		// the countdown.
-		inputController.enabled = false;
+		inputManager.enabled = false;
 	}
 		
 	/// <summary>
@@ -131,7 +131,7 @@ public class CoreLogic : MonoBehaviour
 	void LockGameplay(){
 		// Runs on both win and lose, so each ended round counts once in the total and session
 		// games played.
-		inputController.enabled = false;
+		inputManager.enabled = false;
 		GameDataSingleton.GetInstance.TotalGamesPlayed++;
 		GameDataSingleton.GetInstance.GamesPlayedSession++;
 		// Rounds are counted toward the next free gift or video only while those flags are 0, i.e.
@@ -185,7 +185,7 @@ public class CoreLogic : MonoBehaviour
 		Action (LevelState.playing);
 		// Input is enabled only after the playing state is set, and the start notification is
 		// posted after both.
-		inputController.enabled = true;
+		inputManager.enabled = true;
 		//Send notification
 		NotificationCenter.defaultCenter.postNotification (OnStartLevel);
 	}
@@ -193,7 +193,7 @@ public class CoreLogic : MonoBehaviour
 	IEnumerator FinishPausetime()
 	{
 		yield return new WaitForSeconds (timeAfterPause);
-		inputController.enabled = true;
+		inputManager.enabled = true;
 		// Unlike StartGame, the return notification is posted before the state goes back to
 		// playing.
 		NotificationCenter.defaultCenter.postNotification (OnReturnFromPause);
@@ -207,7 +207,7 @@ public class CoreLogic : MonoBehaviour
 	IEnumerator ContinueForFreeWaitingTime()
 	{
 		yield return new WaitForSeconds (timeAfterContinueForFree);
-		inputController.enabled = true;
+		inputManager.enabled = true;
 		NotificationCenter.defaultCenter.postNotification (OnReturnFromContinue);
 		Action (LevelState.playing);
 	}
@@ -223,7 +223,7 @@ public class CoreLogic : MonoBehaviour
 			Action (LevelState.continueforfree);
 			// Input is disabled after the state change so the car stops taking input while the
 			// continue offer is shown.
-			inputController.enabled = false;
+			inputManager.enabled = false;
 			NotificationCenter.defaultCenter.postNotification (OnContinueForFree);
 		} else
 			Action (LevelState.loseGame);
@@ -243,7 +243,7 @@ public class CoreLogic : MonoBehaviour
 	/// <param name="note">Note.</param>
 	void OnPauseGameOn(Notification note){
 		// Input is frozen before the state changes so no input arrives in the pause state.
-		inputController.enabled = false;
+		inputManager.enabled = false;
 		Action (LevelState.pauseGame);
 	}
 
@@ -282,7 +282,7 @@ public class CoreLogic : MonoBehaviour
 	/// Disables the logic.
 	/// </summary>
 	public void DisableLogic() {
-		inputController.enabled = false;
+		inputManager.enabled = false;
 		Action(LevelState.nogame);
 		// The component is disabled last, after input is off and the state is nogame.
 		this.enabled = false;

@@ -23,12 +23,12 @@ public class FreeGiftManager : MonoBehaviour {
 		var timeNow = new TimeSpan(time_now);
 		var timeThen = new TimeSpan(time_then);
 		var tSpan = timeNow.Subtract(timeThen);
-		var timeCast = ((int) tSpan.TotalSeconds);
+		var elapsedSeconds = ((int) tSpan.TotalSeconds);
 		// The index is clamped into the array so a stored value past the end reuses the last wait.
 		GameDataSingleton.GetInstance.FreeGiftIndex = Mathf.Clamp (GameDataSingleton.GetInstance.FreeGiftIndex, 0, timeBetweenNextGift.Length - 1);
 		// Index 0 always allows a gift, whatever the elapsed time; otherwise more seconds than
 		// that step's wait must have passed.
-		if (timeCast > timeBetweenNextGift [GameDataSingleton.GetInstance.FreeGiftIndex] || GameDataSingleton.GetInstance.FreeGiftIndex == 0) {
+		if (elapsedSeconds > timeBetweenNextGift [GameDataSingleton.GetInstance.FreeGiftIndex] || GameDataSingleton.GetInstance.FreeGiftIndex == 0) {
 			// The new gift time is stored but not saved on this path; the caller must save it.
 			GameDataSingleton.GetInstance.LastFreeGiftTime = time_now.ToString ();
 			return true;

@@ -9,8 +9,8 @@ public class GUIButtonEvents : MonoBehaviour {
 	void Awake () {
 		// Each click tween plays back when it finishes, so a click gives a there-and-back pulse.
 		for (int i = 0; i < onClickTweens.Length; i++) {
-			EventDelegate EventDelegate = new EventDelegate(onClickTweens [i], "PlayReverse");
-			onClickTweens [i].onFinished.Add (EventDelegate);
+			EventDelegate playReverse = new EventDelegate(onClickTweens [i], "PlayReverse");
+			onClickTweens [i].onFinished.Add (playReverse);
 		}
 		
 	} 

@@ -33,9 +33,9 @@ public class VertexStruct
         Vector3 dir = Vector3.Normalize(PrevPos - Adj[index].PrevPos);
         // ReposePos[index] is the rest length for Adj[index]; both lists must be kept in the same
         // order.
-        float restPos = ReposePos[index];
+        float restLength = ReposePos[index];
         //SpringForce = ( longitudInicial - longitudActual ) * direccion * constanteK
-        return (restPos - length) * dir * K;
+        return (restLength - length) * dir * K;
     }
 
     /// <summary>

@@ -58,13 +58,13 @@ public class ParticleManager : MonoBehaviour {
 		// pos is a copy, so raising it by half a unit does not move the caller's point.
 		pos.y+=0.5f;
 		for (int i=0; i<confettiParticles.Length; i++){
-			Confetti col = confettiParticles[i];
+			Confetti group = confettiParticles[i];
 			// A group counts as free when its first system is not playing; the other systems in
 			// the group are not checked.
-			if(!col.particles[0].isPlaying){
-				for(int j=0; j<col.particles.Length; j++){
-					col.particles[j].gameObject.transform.position = pos;
-					col.particles[j].Play();
+			if(!group.particles[0].isPlaying){
+				for(int j=0; j<group.particles.Length; j++){
+					group.particles[j].gameObject.transform.position = pos;
+					group.particles[j].Play();
 				}
 				// Only one confetti group plays per call; when all are busy nothing is shown.
 				break;

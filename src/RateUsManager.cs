@@ -26,12 +26,12 @@ public class RateUsManager : MonoBehaviour {
 		yield return www;
 		try
 		{
-			bool functionCalls = JsonNode.ParseJsonString (www.text).ContainsKey ("results");
-			Debug.Log ("Json: " + www.text + " " + functionCalls);
-			var test = JsonNode.ParseJsonString (www.text);
-			Debug.Log ("trackID: " + test ["results"][0]["trackId"].ToJsonPrettyPrintString());
+			bool hasResults = JsonNode.ParseJsonString (www.text).ContainsKey ("results");
+			Debug.Log ("Json: " + www.text + " " + hasResults);
+			var lookup = JsonNode.ParseJsonString (www.text);
+			Debug.Log ("trackID: " + lookup ["results"][0]["trackId"].ToJsonPrettyPrintString());
 			// Any missing results or trackId lands in the catch, leaving appID at 0.
-			appID = (int) test ["results"][0]["trackId"];
+			appID = (int) lookup ["results"][0]["trackId"];
 			Debug.Log (appID);
 		} catch ( Exception ex ) {
 			if(Debug.isDebugBuild)

@@ -195,8 +195,8 @@ public class ScoreView : View
 		int index = Random.Range(0,mediaMessage00.Length);
 		// The same index is used for both arrays, so mediaMessage01 must be at least as long as
 		// mediaMessage00.
-		string mediaText0 = mediaMessage00[index]+GameDataSingleton.GetInstance.LastScore.ToString()+mediaMessage01[index];
-		AlleTro.Bridge.startShareIntent(string.Empty,mediaText0);
+		string shareText = mediaMessage00[index]+GameDataSingleton.GetInstance.LastScore.ToString()+mediaMessage01[index];
+		AlleTro.Bridge.startShareIntent(string.Empty,shareText);
 	}
 
 	private void OnQuitDialogComplete(bool result)

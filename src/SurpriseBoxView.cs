@@ -19,7 +19,7 @@ public class SurpriseBoxView : View
     /// for amountOfFreeCoins[i].
     /// </summary>
     public int[] probFreeCoins;
-    int amountSelected;
+    int amountIndex;
     /// <summary>
     /// Audio get coins
     /// </summary>
@@ -46,7 +46,7 @@ public class SurpriseBoxView : View
         base.Awake();
         OnCharacterSelected = new Notification(NotificationTypes.oncharacterselected);
         inputController = GetComponent<SurpriseBoxInput>();
-        amountSelected = 0;
+        amountIndex = 0;
     }
 
     /// <summary>
@@ -72,7 +72,7 @@ public class SurpriseBoxView : View
 
     /// <summary>
     /// The character-or-coins choice has to be made before the total label is refreshed. AddCoins
-    /// later reads grantingChar and amountSelected from this choice.
+    /// later reads grantingChar and amountIndex from this choice.
     /// </summary>
     public override void OnEnable()
     {
@@ -133,7 +133,7 @@ public class SurpriseBoxView : View
         // Calculate the litt of the probability
         int rdm = UnityEngine.Random.Range(0, 100);
         // -1 marks "no band matched" for the fallback below.
-        amountSelected = -1;
+        amountIndex = -1;
         // For each probability
         for ( int i = 0; i < probFreeCoins.Length - 1; i++)
         {
@@ -141,20 +141,20 @@ public class SurpriseBoxView : View
             if (rdm >= probFreeCoins[i] && rdm < probFreeCoins[i + 1])
             {
                 // Set the amount of coins
-                amountSelected = i;
+                amountIndex = i;
                 break;
             }
         }
 
         // If no value was found, set the last value
-        if (amountSelected == -1)
+        if (amountIndex == -1)
         {
             // A roll that matched no band takes the last index.
-            amountSelected = probFreeCoins.Length - 1;
+            amountIndex = probFreeCoins.Length - 1;
         }
 
         // Update the text
-        amountOfCoinsLabel.text = amountOfFreeCoins[amountSelected].ToString();
+        amountOfCoinsLabel.text = amountOfFreeCoins[amountIndex].ToString();
     }
 
     /// <summary>
@@ -194,7 +194,7 @@ public class SurpriseBoxView : View
         }
 
         // Writes the exact total after the loop, which stops within one coin of it.
-        totalCoins.text = GameDataSingleton.GetInstance.TotalCurrency.ToString(); ;
+        totalCoins.text = GameDataSingleton.GetInstance.TotalCurrency.ToString();
         if (loopCoins != null)
         {
             // Restore the default volume of gern loop sound
@@ -267,8 +267,8 @@ public class SurpriseBoxView : View
         {
             // The currency is updated before the GUI coroutine starts, because the coroutine reads
             // the new total as its target.
-            GameDataSingleton.GetInstance.TotalCurrency += amountOfFreeCoins[amountSelected];
-            StartCoroutine(AddCoinsToGUI(amountOfFreeCoins[amountSelected]));
+            GameDataSingleton.GetInstance.TotalCurrency += amountOfFreeCoins[amountIndex];
+            StartCoroutine(AddCoinsToGUI(amountOfFreeCoins[amountIndex]));
         }
         // Persists both kinds of grant.
         GameDataSingleton.GetInstance.SaveData();
