@@ -250,7 +250,7 @@ public class ShopView : View
 		switch (focusedChar)
 		{
 		case 0:
-			if( GameDataSingleton.GetInstance.HaveCharacter00 == 1 )
+			if( GameDataSingleton.GetInstance.HaveCharacter00 == (int)CharacterAvailableInGame.YES )
 			{
 				EnableCharacter();
 			}
@@ -260,7 +260,7 @@ public class ShopView : View
 			}
 			break;
 		case 1:
-			if( GameDataSingleton.GetInstance.HaveCharacter01 == 1 )
+			if( GameDataSingleton.GetInstance.HaveCharacter01 == (int)CharacterAvailableInGame.YES )
 			{
 				EnableCharacter();
 			}
@@ -270,7 +270,7 @@ public class ShopView : View
 			}
 			break;
 		case 2:
-			if( GameDataSingleton.GetInstance.HaveCharacter02 == 1 )
+			if( GameDataSingleton.GetInstance.HaveCharacter02 == (int)CharacterAvailableInGame.YES )
 			{
 				EnableCharacter();
 			}
@@ -280,7 +280,7 @@ public class ShopView : View
 			}
 			break;
 		case 3:
-			if( GameDataSingleton.GetInstance.HaveCharacter03 == 1 )
+			if( GameDataSingleton.GetInstance.HaveCharacter03 == (int)CharacterAvailableInGame.YES )
 			{
 				EnableCharacter();
 			}
@@ -290,7 +290,7 @@ public class ShopView : View
 			}
 			break;
 		case 4:
-			if( GameDataSingleton.GetInstance.HaveCharacter04 == 1 )
+			if( GameDataSingleton.GetInstance.HaveCharacter04 == (int)CharacterAvailableInGame.YES )
 			{
 				EnableCharacter();
 			}
@@ -300,7 +300,7 @@ public class ShopView : View
 			}
 			break;
 		case 5:
-			if( GameDataSingleton.GetInstance.HaveCharacter05 == 1 )
+			if( GameDataSingleton.GetInstance.HaveCharacter05 == (int)CharacterAvailableInGame.YES )
 			{
 				EnableCharacter();
 			}
@@ -310,7 +310,7 @@ public class ShopView : View
 			}
 			break;
 		case 6:
-			if( GameDataSingleton.GetInstance.HaveCharacter06 == 1 )
+			if( GameDataSingleton.GetInstance.HaveCharacter06 == (int)CharacterAvailableInGame.YES )
 			{
 				EnableCharacter();
 			}
@@ -320,7 +320,7 @@ public class ShopView : View
 			}
 			break;
 		case 7:
-			if( GameDataSingleton.GetInstance.HaveCharacter07 == 1 )
+			if( GameDataSingleton.GetInstance.HaveCharacter07 == (int)CharacterAvailableInGame.YES )
 			{
 				EnableCharacter();
 			}
@@ -330,7 +330,7 @@ public class ShopView : View
 			}
 			break;
 		case 8:
-			if( GameDataSingleton.GetInstance.HaveCharacter08 == 1 )
+			if( GameDataSingleton.GetInstance.HaveCharacter08 == (int)CharacterAvailableInGame.YES )
 			{
 				EnableCharacter();
 			}
@@ -340,7 +340,7 @@ public class ShopView : View
 			}
 			break;
 		case 9:
-			if( GameDataSingleton.GetInstance.HaveCharacter09 == 1 )
+			if( GameDataSingleton.GetInstance.HaveCharacter09 == (int)CharacterAvailableInGame.YES )
 			{
 				EnableCharacter();
 			}
@@ -350,7 +350,7 @@ public class ShopView : View
 			}
 			break;
 		case 10:
-			if( GameDataSingleton.GetInstance.HaveCharacter10 == 1 )
+			if( GameDataSingleton.GetInstance.HaveCharacter10 == (int)CharacterAvailableInGame.YES )
 			{
 				EnableCharacter();
 			}
@@ -360,7 +360,7 @@ public class ShopView : View
 			}
 			break;
 		case 11:
-			if( GameDataSingleton.GetInstance.HaveCharacter11 == 1 )
+			if( GameDataSingleton.GetInstance.HaveCharacter11 == (int)CharacterAvailableInGame.YES )
 			{
 				EnableCharacter();
 			}
@@ -420,7 +420,7 @@ public class ShopView : View
 			switch (i)
 			{
 			case 0:
-				if( GameDataSingleton.GetInstance.HaveCharacter00 == 1 )
+				if( GameDataSingleton.GetInstance.HaveCharacter00 == (int)CharacterAvailableInGame.YES )
 				{
 					charactersBlackSprite[i].enabled 	= false;
 					leftWheelBlackSprite[i].enabled 	= false;
@@ -434,7 +434,7 @@ public class ShopView : View
 				}
 				break;
 			case 1:
-				if( GameDataSingleton.GetInstance.HaveCharacter01 == 1 )
+				if( GameDataSingleton.GetInstance.HaveCharacter01 == (int)CharacterAvailableInGame.YES )
 				{
 					charactersBlackSprite[i].enabled 	= false;
 					leftWheelBlackSprite[i].enabled 	= false;
@@ -448,7 +448,7 @@ public class ShopView : View
 				}
 				break;
 			case 2:
-				if( GameDataSingleton.GetInstance.HaveCharacter02 == 1 )
+				if( GameDataSingleton.GetInstance.HaveCharacter02 == (int)CharacterAvailableInGame.YES )
 				{
 					charactersBlackSprite[i].enabled 	= false;
 					leftWheelBlackSprite[i].enabled 	= false;
@@ -462,7 +462,7 @@ public class ShopView : View
 				}
 				break;
 			case 3:
-				if( GameDataSingleton.GetInstance.HaveCharacter03 == 1 )
+				if( GameDataSingleton.GetInstance.HaveCharacter03 == (int)CharacterAvailableInGame.YES )
 				{
 					charactersBlackSprite[i].enabled 	= false;
 					leftWheelBlackSprite[i].enabled 	= false;
@@ -476,7 +476,7 @@ public class ShopView : View
 				}
 				break;
 			case 4:
-				if( GameDataSingleton.GetInstance.HaveCharacter04 == 1 )
+				if( GameDataSingleton.GetInstance.HaveCharacter04 == (int)CharacterAvailableInGame.YES )
 				{
 					charactersBlackSprite[i].enabled 	= false;
 					leftWheelBlackSprite[i].enabled 	= false;
@@ -490,7 +490,7 @@ public class ShopView : View
 				}
 				break;
 			case 5:
-				if( GameDataSingleton.GetInstance.HaveCharacter05 == 1 )
+				if( GameDataSingleton.GetInstance.HaveCharacter05 == (int)CharacterAvailableInGame.YES )
 				{
 					charactersBlackSprite[i].enabled 	= false;
 					leftWheelBlackSprite[i].enabled 	= false;
@@ -504,7 +504,7 @@ public class ShopView : View
 				}
 				break;
 			case 6:
-				if( GameDataSingleton.GetInstance.HaveCharacter06 == 1 )
+				if( GameDataSingleton.GetInstance.HaveCharacter06 == (int)CharacterAvailableInGame.YES )
 				{
 					charactersBlackSprite[i].enabled 	= false;
 					leftWheelBlackSprite[i].enabled 	= false;
@@ -518,7 +518,7 @@ public class ShopView : View
 				}
 				break;
 			case 7:
-				if( GameDataSingleton.GetInstance.HaveCharacter07 == 1 )
+				if( GameDataSingleton.GetInstance.HaveCharacter07 == (int)CharacterAvailableInGame.YES )
 				{
 					charactersBlackSprite[i].enabled 	= false;
 					leftWheelBlackSprite[i].enabled 	= false;
@@ -532,7 +532,7 @@ public class ShopView : View
 				}
 				break;
 			case 8:
-				if( GameDataSingleton.GetInstance.HaveCharacter08 == 1 )
+				if( GameDataSingleton.GetInstance.HaveCharacter08 == (int)CharacterAvailableInGame.YES )
 				{
 					charactersBlackSprite[i].enabled 	= false;
 					leftWheelBlackSprite[i].enabled 	= false;
@@ -546,7 +546,7 @@ public class ShopView : View
 				}
 				break;
 			case 9:
-				if( GameDataSingleton.GetInstance.HaveCharacter09 == 1 )
+				if( GameDataSingleton.GetInstance.HaveCharacter09 == (int)CharacterAvailableInGame.YES )
 				{
 					charactersBlackSprite[i].enabled 	= false;
 					leftWheelBlackSprite[i].enabled 	= false;
@@ -560,7 +560,7 @@ public class ShopView : View
 				}
 				break;
 			case 10:
-				if( GameDataSingleton.GetInstance.HaveCharacter10 == 1 )
+				if( GameDataSingleton.GetInstance.HaveCharacter10 == (int)CharacterAvailableInGame.YES )
 				{
 					charactersBlackSprite[i].enabled 	= false;
 					leftWheelBlackSprite[i].enabled 	= false;
@@ -574,7 +574,7 @@ public class ShopView : View
 				}
 				break;
 			case 11:
-				if( GameDataSingleton.GetInstance.HaveCharacter11 == 1 )
+				if( GameDataSingleton.GetInstance.HaveCharacter11 == (int)CharacterAvailableInGame.YES )
 				{
 					charactersBlackSprite[i].enabled 	= false;
 					leftWheelBlackSprite[i].enabled 	= false;
@@ -606,37 +606,37 @@ public class ShopView : View
 		switch (characterNumber)
 		{
 		case 1:
-			GameDataSingleton.GetInstance.HaveCharacter01 = 1;
+			GameDataSingleton.GetInstance.HaveCharacter01 = (int)CharacterAvailableInGame.YES;
 			break;
 		case 2:
-			GameDataSingleton.GetInstance.HaveCharacter02 = 1;
+			GameDataSingleton.GetInstance.HaveCharacter02 = (int)CharacterAvailableInGame.YES;
 			break;
 		case 3:
-			GameDataSingleton.GetInstance.HaveCharacter03 = 1;
+			GameDataSingleton.GetInstance.HaveCharacter03 = (int)CharacterAvailableInGame.YES;
 			break;
 		case 4:
-			GameDataSingleton.GetInstance.HaveCharacter04 = 1;
+			GameDataSingleton.GetInstance.HaveCharacter04 = (int)CharacterAvailableInGame.YES;
 			break;
 		case 5:
-			GameDataSingleton.GetInstance.HaveCharacter05 = 1;
+			GameDataSingleton.GetInstance.HaveCharacter05 = (int)CharacterAvailableInGame.YES;
 			break;
 		case 6:
-			GameDataSingleton.GetInstance.HaveCharacter06 = 1;
+			GameDataSingleton.GetInstance.HaveCharacter06 = (int)CharacterAvailableInGame.YES;
 			break;
 		case 7:
-			GameDataSingleton.GetInstance.HaveCharacter07 = 1;
+			GameDataSingleton.GetInstance.HaveCharacter07 = (int)CharacterAvailableInGame.YES;
 			break;
 		case 8:
-			GameDataSingleton.GetInstance.HaveCharacter08 = 1;
+			GameDataSingleton.GetInstance.HaveCharacter08 = (int)CharacterAvailableInGame.YES;
 			break;
 		case 9:
-			GameDataSingleton.GetInstance.HaveCharacter09 = 1;
+			GameDataSingleton.GetInstance.HaveCharacter09 = (int)CharacterAvailableInGame.YES;
 			break;
 		case 10:
-			GameDataSingleton.GetInstance.HaveCharacter10 = 1;
+			GameDataSingleton.GetInstance.HaveCharacter10 = (int)CharacterAvailableInGame.YES;
 			break;
 		case 11:
-			GameDataSingleton.GetInstance.HaveCharacter11 = 1;
+			GameDataSingleton.GetInstance.HaveCharacter11 = (int)CharacterAvailableInGame.YES;
 			break;
 		}
 
@@ -663,37 +663,37 @@ public class ShopView : View
 		switch (characterNumber)
 		{
 		case 1:
-			GameDataSingleton.GetInstance.HaveCharacter01 = 0;
+			GameDataSingleton.GetInstance.HaveCharacter01 = (int)CharacterAvailableInGame.NO;
 			break;
 		case 2:
-			GameDataSingleton.GetInstance.HaveCharacter02 = 0;
+			GameDataSingleton.GetInstance.HaveCharacter02 = (int)CharacterAvailableInGame.NO;
 			break;
 		case 3:
-			GameDataSingleton.GetInstance.HaveCharacter03 = 0;
+			GameDataSingleton.GetInstance.HaveCharacter03 = (int)CharacterAvailableInGame.NO;
 			break;
 		case 4:
-			GameDataSingleton.GetInstance.HaveCharacter04 = 0;
+			GameDataSingleton.GetInstance.HaveCharacter04 = (int)CharacterAvailableInGame.NO;
 			break;
 		case 5:
-			GameDataSingleton.GetInstance.HaveCharacter05 = 0;
+			GameDataSingleton.GetInstance.HaveCharacter05 = (int)CharacterAvailableInGame.NO;
 			break;
 		case 6:
-			GameDataSingleton.GetInstance.HaveCharacter06 = 0;
+			GameDataSingleton.GetInstance.HaveCharacter06 = (int)CharacterAvailableInGame.NO;
 			break;
 		case 7:
-			GameDataSingleton.GetInstance.HaveCharacter07 = 0;
+			GameDataSingleton.GetInstance.HaveCharacter07 = (int)CharacterAvailableInGame.NO;
 			break;
 		case 8:
-			GameDataSingleton.GetInstance.HaveCharacter08 = 0;
+			GameDataSingleton.GetInstance.HaveCharacter08 = (int)CharacterAvailableInGame.NO;
 			break;
 		case 9:
-			GameDataSingleton.GetInstance.HaveCharacter09 = 0;
+			GameDataSingleton.GetInstance.HaveCharacter09 = (int)CharacterAvailableInGame.NO;
 			break;
 		case 10:
-			GameDataSingleton.GetInstance.HaveCharacter10 = 0;
+			GameDataSingleton.GetInstance.HaveCharacter10 = (int)CharacterAvailableInGame.NO;
 			break;
 		case 11:
-			GameDataSingleton.GetInstance.HaveCharacter11 = 0;
+			GameDataSingleton.GetInstance.HaveCharacter11 = (int)CharacterAvailableInGame.NO;
 			break;
 		}
 
@@ -864,17 +864,17 @@ public class ShopView : View
 	private void CheckIfDisableUnlockAll()
 	{
 		if( (GameDataSingleton.GetInstance.AllCharsUnlocked == 1) ||
-			(	GameDataSingleton.GetInstance.HaveCharacter01 == 1 &&
-				GameDataSingleton.GetInstance.HaveCharacter02 == 1 &&
-				GameDataSingleton.GetInstance.HaveCharacter03 == 1 &&
-				GameDataSingleton.GetInstance.HaveCharacter04 == 1 &&
-				GameDataSingleton.GetInstance.HaveCharacter05 == 1 &&
-				GameDataSingleton.GetInstance.HaveCharacter06 == 1 &&
-				GameDataSingleton.GetInstance.HaveCharacter07 == 1 &&
-				GameDataSingleton.GetInstance.HaveCharacter08 == 1 &&
-				GameDataSingleton.GetInstance.HaveCharacter09 == 1 &&
-				GameDataSingleton.GetInstance.HaveCharacter10 == 1 &&
-				GameDataSingleton.GetInstance.HaveCharacter11 == 1 ) )
+			(	GameDataSingleton.GetInstance.HaveCharacter01 == (int)CharacterAvailableInGame.YES &&
+				GameDataSingleton.GetInstance.HaveCharacter02 == (int)CharacterAvailableInGame.YES &&
+				GameDataSingleton.GetInstance.HaveCharacter03 == (int)CharacterAvailableInGame.YES &&
+				GameDataSingleton.GetInstance.HaveCharacter04 == (int)CharacterAvailableInGame.YES &&
+				GameDataSingleton.GetInstance.HaveCharacter05 == (int)CharacterAvailableInGame.YES &&
+				GameDataSingleton.GetInstance.HaveCharacter06 == (int)CharacterAvailableInGame.YES &&
+				GameDataSingleton.GetInstance.HaveCharacter07 == (int)CharacterAvailableInGame.YES &&
+				GameDataSingleton.GetInstance.HaveCharacter08 == (int)CharacterAvailableInGame.YES &&
+				GameDataSingleton.GetInstance.HaveCharacter09 == (int)CharacterAvailableInGame.YES &&
+				GameDataSingleton.GetInstance.HaveCharacter10 == (int)CharacterAvailableInGame.YES &&
+				GameDataSingleton.GetInstance.HaveCharacter11 == (int)CharacterAvailableInGame.YES ) )
 		{	
 			DisableUnlockAllButton();
 		}

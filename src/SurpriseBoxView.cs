@@ -219,47 +219,47 @@ public class SurpriseBoxView : View
             {
                 case 1:
                     GameDataSingleton.GetInstance.Char01InGamePurchased = 1;
-                    GameDataSingleton.GetInstance.HaveCharacter01 = 1;
+                    GameDataSingleton.GetInstance.HaveCharacter01 = (int)CharacterAvailableInGame.YES;
                     break;
                 case 2:
                     GameDataSingleton.GetInstance.Char02InGamePurchased = 1;
-                    GameDataSingleton.GetInstance.HaveCharacter02 = 1;
+                    GameDataSingleton.GetInstance.HaveCharacter02 = (int)CharacterAvailableInGame.YES;
                     break;
                 case 3:
                     GameDataSingleton.GetInstance.Char03InGamePurchased = 1;
-                    GameDataSingleton.GetInstance.HaveCharacter03 = 1;
+                    GameDataSingleton.GetInstance.HaveCharacter03 = (int)CharacterAvailableInGame.YES;
                     break;
                 case 4:
                     GameDataSingleton.GetInstance.Char04InGamePurchased = 1;
-                    GameDataSingleton.GetInstance.HaveCharacter04 = 1;
+                    GameDataSingleton.GetInstance.HaveCharacter04 = (int)CharacterAvailableInGame.YES;
                     break;
                 case 5:
                     GameDataSingleton.GetInstance.Char05InGamePurchased = 1;
-                    GameDataSingleton.GetInstance.HaveCharacter05 = 1;
+                    GameDataSingleton.GetInstance.HaveCharacter05 = (int)CharacterAvailableInGame.YES;
                     break;
                 case 6:
                     GameDataSingleton.GetInstance.Char06InGamePurchased = 1;
-                    GameDataSingleton.GetInstance.HaveCharacter06 = 1;
+                    GameDataSingleton.GetInstance.HaveCharacter06 = (int)CharacterAvailableInGame.YES;
                     break;
                 case 7:
                     GameDataSingleton.GetInstance.Char07InGamePurchased = 1;
-                    GameDataSingleton.GetInstance.HaveCharacter07 = 1;
+                    GameDataSingleton.GetInstance.HaveCharacter07 = (int)CharacterAvailableInGame.YES;
                     break;
                 case 8:
                     GameDataSingleton.GetInstance.Char08InGamePurchased = 1;
-                    GameDataSingleton.GetInstance.HaveCharacter08 = 1;
+                    GameDataSingleton.GetInstance.HaveCharacter08 = (int)CharacterAvailableInGame.YES;
                     break;
                 case 9:
                     GameDataSingleton.GetInstance.Char09InGamePurchased = 1;
-                    GameDataSingleton.GetInstance.HaveCharacter09 = 1;
+                    GameDataSingleton.GetInstance.HaveCharacter09 = (int)CharacterAvailableInGame.YES;
                     break;
                 case 10:
                     GameDataSingleton.GetInstance.Char10InGamePurchased = 1;
-                    GameDataSingleton.GetInstance.HaveCharacter10 = 1;
+                    GameDataSingleton.GetInstance.HaveCharacter10 = (int)CharacterAvailableInGame.YES;
                     break;
                 case 11:
                     GameDataSingleton.GetInstance.Char11InGamePurchased = 1;
-                    GameDataSingleton.GetInstance.HaveCharacter11 = 1;
+                    GameDataSingleton.GetInstance.HaveCharacter11 = (int)CharacterAvailableInGame.YES;
                     break;
             }
         }
