@@ -51,14 +51,12 @@ public class ShopCharacter : MonoBehaviour {
 	void GetAllNames(){
 		System.Array.Resize (ref charNames, characters.Length);
 		for (int i = 0; i < charNames.Length; i++) {
-			int j = 0;
 			foreach (Transform t in characters [i]) {
 				// Each character needs a child named "CharacterName" with a UILabel, or its entry
 				// stays null and FocusCharacter fails on it.
 				if (t.name == "CharacterName") {
 					charNames [i] = t.GetComponent<UILabel> ();
 				}
-				j++;
 			}
 		}
 	}
