@@ -10,7 +10,7 @@ using Xunit;
 using static GameRun;
 
 /// <summary>
-/// Jobs of play (launch, tutorial, a round, CoreLogic keys, animations, build counters) through the
+/// Launch, tutorial, a round, CoreLogic keys, animations and build counters through the
 /// example's scene, then the rules they rest on.
 /// </summary>
 public class PlayTests
@@ -84,10 +84,10 @@ public class PlayTests
 		throw new MissingMemberException(name);
 	}
 
-	// ---------------------------------------------------------------- jobs
+	// ---------------------------------------------------------------- playing
 
 	[Fact]
-	public void Job1_LaunchShowsTheWarmUpOnceAndATapOpensTheMainMenu()
+	public void LaunchShowsTheWarmUpOnceAndATapOpensTheMainMenu()
 	{
 		var first = new Play(new GameRun());
 		Assert.Equal("warmup", View(first.Show()));
@@ -102,7 +102,7 @@ public class PlayTests
 	}
 
 	[Fact]
-	public void Job2_FirstGameTutorialRunsToItsEnd()
+	public void FirstGameTutorialRunsToItsEnd()
 	{
 		var p = new Play(new GameRun());
 		string s = p.Run("tap 600 450", "click Play", "wait 3.5", "show");
@@ -132,7 +132,7 @@ public class PlayTests
 	}
 
 	[Fact]
-	public void Job3_ARoundScoresCatchesLosesLivesAndSavesItsStatsAtGameOver()
+	public void ARoundScoresCatchesLosesLivesAndSavesItsStatsAtGameOver()
 	{
 		var p = new Play(Played());
 		p.Run("click Play", "wait 3");
@@ -177,7 +177,7 @@ public class PlayTests
 	}
 
 	[Fact]
-	public void Job11_CoreLogicKeysPauseResumeWinEndAndContinue()
+	public void CoreLogicKeysPauseResumeWinEndAndContinue()
 	{
 		var p = new Play(Played());
 		string s = p.Run("click Play", "wait 3.1", "key Alpha3", "touch 100", "wait 0.5", "show");
@@ -219,7 +219,7 @@ public class PlayTests
 	}
 
 	[Fact]
-	public void Job13_TheSceneAnimationsRun()
+	public void TheSceneAnimationsRun()
 	{
 		var p = new Play(Device(d => { d.TotalGamesPlayed = 1; d.HaveCharacter11 = 1; d.SelectedCharacter = 11; }));
 		var seen = new Dictionary<string, List<object>>();
@@ -295,7 +295,7 @@ public class PlayTests
 	}
 
 	[Fact]
-	public void Job15_ANewBundleVersionResetsBothBuildCountersAndEachBuildCountsUp()
+	public void ANewBundleVersionResetsBothBuildCountersAndEachBuildCountsUp()
 	{
 		// Nothing in the scene or the start holds a BuildVersionControl (it is an editor build
 		// asset), so its rule is driven through the game's own class.

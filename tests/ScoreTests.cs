@@ -8,7 +8,7 @@ using System.Text.RegularExpressions;
 using Xunit;
 using static GameRun;
 
-/// <summary>Jobs 4, 5, 6, 7 and 12: the score view, its banners, the free gift, the buy-character
+/// <summary>The score view, its banners, the free gift, the buy-character
 /// banner and saved progress; then the rules they rest on.</summary>
 public class ScoreTests
 {
@@ -64,10 +64,10 @@ public class ScoreTests
 
 	static string Ticks(double secondsAgo) => (DateTime.Now.Ticks - (long)(secondsAgo * TimeSpan.TicksPerSecond)).ToString(Inv);
 
-	// ------------------------------------------------------------------ one test per job
+	// ------------------------------------------------------------------ after a round
 
 	[Fact]
-	public void Job4_ScoreViewShowsScoresCoinsAndCarWithAdShareAndQuit()
+	public void ScoreViewShowsScoresCoinsAndCarWithAdShareAndQuit()
 	{
 		var game = new GameRun();
 		string first = game.Run(FirstRound), log = first + game.Run("show");
@@ -105,7 +105,7 @@ public class ScoreTests
 	}
 
 	[Fact]
-	public void Job5_RateUsThenTheRewardedVideoAddingTheRoundsCoinsAgain()
+	public void RateUsThenTheRewardedVideoAddingTheRoundsCoinsAgain()
 	{
 		var game = new GameRun();
 		string log = game.Run(FirstRound), show = game.Run("show");
@@ -145,7 +145,7 @@ public class ScoreTests
 	}
 
 	[Fact]
-	public void Job6_FreeGiftGrantsTheCarFirstThenCoinsWhenTheWaitHasPassed()
+	public void FreeGiftGrantsTheCarFirstThenCoinsWhenTheWaitHasPassed()
 	{
 		var game = new GameRun();
 		string log = game.Run(FirstRound.Take(16).ToArray()), show;
@@ -176,7 +176,7 @@ public class ScoreTests
 	}
 
 	[Fact]
-	public void Job7_BuyCharacterBannerWhenTheExtraCarIsAffordable()
+	public void BuyCharacterBannerWhenTheExtraCarIsAffordable()
 	{
 		var game = Played(data => data.TotalCurrency = 50);
 		string log = Round(game, start: "click Play");
@@ -187,7 +187,7 @@ public class ScoreTests
 	}
 
 	[Fact]
-	public void Job12_ProgressLastsAfterARestart()
+	public void ProgressLastsAfterARestart()
 	{
 		var game = new GameRun();
 		game.Type("LabCave.Bridge").GetField("PaysForTests").SetValue(null, true);

@@ -3,7 +3,7 @@ using System.Linq;
 using Xunit;
 
 /// <summary>
-/// Jobs 8 (shop), 9 (settings drop-down), 10 (ads) and 14 (free stuff) from the start, then the
+/// The shop, the settings drop-down, the ads and the free stuff from the start, then the
 /// rules they rest on: the coin button against the price, the unlock-all button, the store results.
 /// </summary>
 public class ShopTests
@@ -60,10 +60,10 @@ public class ShopTests
 		Assert.Equal(halo, (bool)Find(game, "CharactersManager").halo.activeSelf);
 	}
 
-	// ------------------------------------------------------------------ jobs
+	// ------------------------------------------------------------------ shop, settings, ads
 
 	[Fact]
-	public void Job08_ShopFocusesSelectsBuysWithCoinsAndSendsMoneyPurchasesToTheStore()
+	public void ShopFocusesSelectsBuysWithCoinsAndSendsMoneyPurchasesToTheStore()
 	{
 		var game = MainMenu(coins: 1250);
 		string shop = Run(game, "click Shop", "drag -3300", "wait 0.5", "show");
@@ -106,7 +106,7 @@ public class ShopTests
 	}
 
 	[Fact]
-	public void Job09_SettingsDropDownSwitchesSoundRatesSharesAndSignsInForLeaderboardsAndScores()
+	public void SettingsDropDownSwitchesSoundRatesSharesAndSignsInForLeaderboardsAndScores()
 	{
 		// a device that played before: no warm-up and no tutorial
 		var first = new GameRun();
@@ -163,7 +163,7 @@ public class ShopTests
 	}
 
 	[Fact]
-	public void Job10_AdsLoadAtLaunchTheFirstVideoShowsOnceAndTheAdsGuiButtonsShowEachAd()
+	public void AdsLoadAtLaunchTheFirstVideoShowsOnceAndTheAdsGuiButtonsShowEachAd()
 	{
 		var game = new GameRun();
 		string launch = Run(game, "tap 600 450", "wait 1");
@@ -182,7 +182,7 @@ public class ShopTests
 	}
 
 	[Fact]
-	public void Job14_FreeStuffOpensTheWebLinkOrTheAppLinkWhenInstalled()
+	public void FreeStuffOpensTheWebLinkOrTheAppLinkWhenInstalled()
 	{
 		var game = MainMenu();
 		Assert.Contains("url: https://example.com/free-stuff", Run(game, "click FreeStuff"));
